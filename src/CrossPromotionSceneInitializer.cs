@@ -1,0 +1,5 @@
+public class CrossPromotionSceneInitializer : GenericSceneInitializer<CrossPromotionSceneInitializer, ICrossPromotionSceneDirector, CrossPromotionSceneManager> {
+    public void Init(ICrossPromotionSceneDirector director) {
+        manager.Init(director);
+    }
+}

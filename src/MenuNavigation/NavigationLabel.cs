@@ -1,0 +1,11 @@
+using System;
+
+namespace MenuNavigation
+{
+    [Serializable]
+    public class NavigationLabel
+    {
+        public NavigationDirectionV2 direction;
+        public NavigationElement element;
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty MonoBehaviour.
+/// </summary>
+public class PlayerEndColor : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+}

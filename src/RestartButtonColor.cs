@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RestartButtonColor : ButtonDynamicColor {
+	protected override Color SelectedColor {
+		get {
+			return DBs.BundlePackInfosDB.GetCurrentBundlePackInfo().GetCurrentBundleColors().RestartButtonColor;
+		}
+	}
+}

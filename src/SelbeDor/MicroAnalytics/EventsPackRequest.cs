@@ -1,0 +1,27 @@
+using UnityEngine;
+using SimpleJSON;
+using System;
+
+namespace SelbeDor.MicroAnalytics
+{
+    class EventsPackRequest
+    {
+        JSONNode rootNode = new JSONClass();
+
+        static string SENT_TIME_KEYWORD = "sentTime";
+
+        static string EVENTS_PACK_KEYWORD = "eventPack";
+
+        public EventsPackRequest(EventsPack eventsPack)
+        {
+            rootNode = eventsPack.GetRoot();
+            rootNode[SENT_TIME_KEYWORD] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffffffZ");
+
+        }
+
+        public string GetJSON()
+        {
+            return rootNode.ToString();
+        }
+    }
+}

@@ -1,0 +1,5 @@
+public class StartSceneInitializer : GenericSceneInitializer<StartSceneInitializer, IStartSceneDirector, StartSceneManager> {
+    public void Init(IStartSceneDirector director) {
+        manager.Init(director);
+    }
+}
