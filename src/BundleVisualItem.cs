@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public class BundleVisualItem : MonoBehaviour, InputEnableChangeable
 {
     [SerializeField]
-    private Button button;
+    private UnityEngine.UI.Button button;
 
     [SerializeField]
     private ButtonInScrollRect navigationButton;

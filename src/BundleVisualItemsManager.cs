@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using DBs;
 
 public class BundleVisualItemsManager : MonoBehaviour, AnalogPageScrollListener<BundlePackVisualItem>, ScrollEventsListener
 {
@@ -92,7 +91,7 @@ public class BundleVisualItemsManager : MonoBehaviour, AnalogPageScrollListener<
 		this.bundlePacks = bundlePacks;
 
 		// Clamps the saved pack into the current pack list, e.g. a saved 7 with 5 packs becomes 4.
-		int lastPackID = Mathf.Clamp(DeviceStoredData.LastSelectedPack, 0, BundlePackInfosDB.BundlePackInfos.Count() - 1);
+		int lastPackID = Mathf.Clamp(DeviceStoredData.LastSelectedPack, 0, DBs.BundlePackInfosDB.BundlePackInfos.Count() - 1);
 		int lastActivePageID = DeviceStoredData.LastSelectedBundle;
 		
 		BundlePackVisualItem tempSelectedBundlePack = bundlePacks[lastPackID];

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using DBs;
 
 public class BundlesScrollBuilder : MonoBehaviour
 {
@@ -50,9 +49,9 @@ public class BundlesScrollBuilder : MonoBehaviour
         yield return null;
 
         bundlePacks = new List<BundlePackVisualItem>();
-        for (int i = 0; i < BundlePackInfosDB.BundlePackInfos.Count; i++)
+        for (int i = 0; i < DBs.BundlePackInfosDB.BundlePackInfos.Count; i++)
         {
-            BundlePackInfo bundlePackInfo = BundlePackInfosDB.BundlePackInfos[i];
+            BundlePackInfo bundlePackInfo = DBs.BundlePackInfosDB.BundlePackInfos[i];
             bundlePacks.Add(CreatePack(i, bundlePackInfo));
         }
         onBuiltCallback(bundlePacks);
@@ -86,7 +85,7 @@ public class BundlesScrollBuilder : MonoBehaviour
             BundleVisualItem bundleVisualItem = Instantiate(bundlePrefab).GetComponent<BundleVisualItem>();
             bundleVisuals.Add(bundleVisualItem);
 
-            BundlePackInfo brickDataPackInfo = BundlePackInfosDB.BundlePackInfos[packID];
+            BundlePackInfo brickDataPackInfo = DBs.BundlePackInfosDB.BundlePackInfos[packID];
             BundleColorsInfo bundleColorsInfo = brickDataPackInfo.GetBundleColors(i);
 
             bundleVisualItem.Init(

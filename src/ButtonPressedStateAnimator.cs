@@ -1,5 +1,4 @@
 using UnityEngine;
-using DBs;
 
 public interface IButtonStateAnimator
 {
@@ -34,11 +33,11 @@ public abstract class ButtonPressedStateAnimator : MonoBehaviour, IButtonStateAn
         if (isPressed)
         {
             // With a press time of 0.2 s the phase rises about 0.083 per frame at 60 fps.
-            phase += Time.deltaTime / ButtonStatesDB.PressTime;
+            phase += Time.deltaTime / DBs.ButtonStatesDB.PressTime;
         }
         else
         {
-            phase -= Time.deltaTime / ButtonStatesDB.ReleaseTime;
+            phase -= Time.deltaTime / DBs.ButtonStatesDB.ReleaseTime;
         }
 
         // Snaps to 1 within 0.001 or past it, so SetState never gets a value out of range.

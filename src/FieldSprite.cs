@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Bio.Graphs;
-using DBs;
 using UnityEngine;
 using Random = System.Random;
 
@@ -121,6 +119,6 @@ public class FieldSprite : MonoBehaviour
         float gs = (overlayRenderer.color.r + overlayRenderer.color.g + overlayRenderer.color.b) / 3;
 
         overlayRenderer.color =
-            NormalColor.ChangeA(CommonSettingsDB.TextureStrengthCurve.Evaluate(1 - gs));
+            NormalColor.ChangeA(DBs.CommonSettingsDB.TextureStrengthCurve.Evaluate(1 - gs));
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using DBs;
 
 public class GUI_BundleCompletedPopup : MonoBehaviour
 {
@@ -76,7 +75,7 @@ public class GUI_BundleCompletedPopup : MonoBehaviour
         this.pack = pack;
         this.bundle = bundle;
 
-        bundleName.text = BundlePackInfosDB.BundlePackInfos[pack].GetBundleName(bundle);
+        bundleName.text = DBs.BundlePackInfosDB.BundlePackInfos[pack].GetBundleName(bundle);
 
         // A reward of exactly 1 or less uses the singular texts.
         descriptionText.text = IsRewardGreaterThanOne ? DescriptionTextPlural : DescriptionTextSingular;

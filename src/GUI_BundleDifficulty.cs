@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DBs;
 
 public class GUI_BundleDifficulty : MonoBehaviour
 {
@@ -19,7 +18,7 @@ public class GUI_BundleDifficulty : MonoBehaviour
             dots[i].gameObject.SetActive(((i + 1) <= difficulty));
         }
 
-        System.Collections.Generic.List<Color> colors = CommonSettingsDB.DifficultyDotsColors;
+        System.Collections.Generic.List<Color> colors = DBs.CommonSettingsDB.DifficultyDotsColors;
         // Color index is difficulty-1 clamped to the list, so 0 uses the first color and values
         // above the list use the last.
         Color dotsColor = colors[Mathf.Clamp(difficulty - 1, 0, colors.Count - 1)];

@@ -64,6 +64,28 @@ public class GridLayout {
 		}
 	}
 
+	/// <summary>
+	/// Lays each inner list of slots out on one line in local space: slots along x (or y when not
+	/// horizontal) spaced by sizeBetweenButtonSlots.y, lines spaced by sizeBetweenButtonSlots.x. A line is
+	/// centred on gridCenter, or starts at it when anchorToStart; hasPivotInCenter is taken as given by the
+	/// slots' own pivots.
+	/// </summary>
+	public static void ArragneOnGrid<T> (Vector3 gridCenter, List<List<T>> buttonSlots, bool makeBottomToTop, Vector2 sizeBetweenButtonSlots, float additionalHeightOffset, bool anchorToStart, bool hasPivotInCenter, bool horizontalOrientation) where T : MonoBehaviour {
+		float lineSign = makeBottomToTop ? 1 : -1;
+		for (int line = 0; line < buttonSlots.Count; line++) {
+			int count = buttonSlots [line].Count;
+			for (int i = 0; i < count; i++) {
+				if (buttonSlots [line] [i] == null) {
+					continue;
+				}
+				float along = (anchorToStart ? i : i - (count - 1) / 2f) * sizeBetweenButtonSlots.y;
+				float across = line * sizeBetweenButtonSlots.x * lineSign + additionalHeightOffset;
+				Vector3 offset = horizontalOrientation ? new Vector3(along, across, 0) : new Vector3(across, along * lineSign, 0);
+				buttonSlots [line] [i].transform.localPosition = gridCenter + offset;
+			}
+		}
+	}
+
 	public static Vector2 GetOffsetFromCenter (Vector2 id, Vector2 gridSize, Vector2 spacing, float pictureSize) {
 		// Centre index sits between cells for even sizes. For a size of 4 the centre is 1.5, so
 		// index 0 is 1.5 steps away.

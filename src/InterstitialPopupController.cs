@@ -1,3 +1,4 @@
+using JalvoVio;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Unravel;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;

@@ -1,3 +1,4 @@
+using Unravel;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

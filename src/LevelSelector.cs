@@ -379,7 +379,7 @@ public class LevelSelector : MonoBehaviour, AnalogPageScrollListener<LevelsPack>
             hideLevelsCor = null;
         }
 
-        foreach (var pack in bundlePacks)
+        foreach (LevelsPack pack in bundlePacks)
         {
             foreach (var level in pack.GetLevels())
             {
@@ -427,7 +427,7 @@ public class LevelSelector : MonoBehaviour, AnalogPageScrollListener<LevelsPack>
     {
         if (bundlePacks != null)
         {
-            foreach (var pack in bundlePacks)
+            foreach (LevelsPack pack in bundlePacks)
             {
                 pack.Remove();
                 Destroy(pack.PackContainer);

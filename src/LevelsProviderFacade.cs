@@ -1,3 +1,4 @@
+using Unravel;
 using UnityEngine;
 
 /// <summary>

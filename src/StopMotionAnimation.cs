@@ -63,11 +63,18 @@ public abstract class StopMotionAnimation : UnityEngine.MonoBehaviour
 
 
 
+	public void Run( List<Sprite> sprites)
+	{
+		this.Run(sprites, null, this.FPS, this.reverse, this.loop);
+	}
+
+
+
 	/// <summary>
 	/// Shows one sprite with FPS 0 and does not set running, so nothing plays and the callback
 	/// never fires.
 	/// </summary>
-	public void Run( Sprite sprite, System.Action onAnimationEnd)
+	public void Run( Sprite sprite, System.Action onAnimationEnd = null)
 	{
 		this.onAnimationEnd = onAnimationEnd;
 		this.sprites = new List<Sprite>();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using SelbeDor.PlayerInfo.Engagement;
-using SelbeDor.Onboarding.FirstTimes;
+using static SelbeDor.PlayerInfo.Engagement;
+using static SelbeDor.Onboarding.FirstTimes;
 using System;
 
 public class TimeCounterAndRetentionReporter : MonoBehaviour

@@ -1,4 +1,4 @@
-using DG.Tweening;
+using Unravel;
 using UnityEngine;
 
 /// <summary>

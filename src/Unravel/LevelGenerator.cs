@@ -208,7 +208,7 @@ namespace Unravel
                     for (int x = (int)field.ID.x - 1; x >= 0; x--)
                     {
                         var newField = LevelUtilities.GetField(fields, x, field.ID.y);
-                        if (newField.State != Field.FieldState.Locked)
+                        if (newField.State != State.Path)
                         {
                             allPossibleFields.Add(newField);
                         }
@@ -222,7 +222,7 @@ namespace Unravel
                     for (int x = (int)field.ID.x + 1; x < size.x; x++)
                     {
                         var newField = LevelUtilities.GetField(fields, x, field.ID.y);
-                        if (newField.State != Field.FieldState.Locked)
+                        if (newField.State != State.Path)
                         {
                             allPossibleFields.Add(newField);
                         }
@@ -236,7 +236,7 @@ namespace Unravel
                     for (int y = (int)field.ID.y - 1; y >= 0; y--)
                     {
                         var newField = LevelUtilities.GetField(fields, field.ID.x, y);
-                        if (newField.State != Field.FieldState.Locked)
+                        if (newField.State != State.Path)
                         {
                             allPossibleFields.Add(newField);
                         }
@@ -250,7 +250,7 @@ namespace Unravel
                     for (int y = (int)field.ID.y + 1; y < size.y; y++)
                     {
                         var newField = LevelUtilities.GetField(fields, field.ID.x, y);
-                        if (newField.State != Field.FieldState.Locked)
+                        if (newField.State != State.Path)
                         {
                             allPossibleFields.Add(newField);
                         }
@@ -334,7 +334,7 @@ namespace Unravel
             if (field.ID.x > 0)
             {
                 var fieldLeft = LevelUtilities.GetField(fields, field.ID.x - 1, field.ID.y);
-                if (fieldLeft.State != Field.FieldState.Locked)
+                if (fieldLeft.State != State.Path)
                 {
                     availableDirections.Add(Direction.Left);
                 }
@@ -342,7 +342,7 @@ namespace Unravel
             if (field.ID.x < size.x - 1)
             {
                 var fieldRight = LevelUtilities.GetField(fields, field.ID.x + 1, field.ID.y);
-                if (fieldRight.State != Field.FieldState.Locked)
+                if (fieldRight.State != State.Path)
                 {
                     availableDirections.Add(Direction.Right);
                 }
@@ -350,7 +350,7 @@ namespace Unravel
             if (field.ID.y > 0)
             {
                 var fieldUp = LevelUtilities.GetField(fields, field.ID.x, field.ID.y - 1);
-                if (fieldUp.State != Field.FieldState.Locked)
+                if (fieldUp.State != State.Path)
                 {
                     availableDirections.Add(Direction.Up);
                 }
@@ -358,7 +358,7 @@ namespace Unravel
             if (field.ID.y < size.y - 1)
             {
                 var fieldDown = LevelUtilities.GetField(fields, field.ID.x, field.ID.y + 1);
-                if (fieldDown.State != Field.FieldState.Locked)
+                if (fieldDown.State != State.Path)
                 {
                     availableDirections.Add(Direction.Down);
                 }

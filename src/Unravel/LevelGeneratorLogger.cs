@@ -33,7 +33,7 @@ namespace Unravel
                 foreach (var field in row)
                 {
                     // Free fields print 0 and path fields print their path index.
-                    result += field.State != Field.FieldState.Locked ? "0" : field.PathIndex.ToString();
+                    result += field.State != State.Path ? "0" : field.PathIndex.ToString();
                     result += "\t";
                 }
                 result += Environment.NewLine;

@@ -1,4 +1,3 @@
-using Jalrono.Game;
 using UnityEngine;
 
 namespace Unravel

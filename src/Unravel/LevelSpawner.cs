@@ -27,7 +27,7 @@ namespace Unravel
             this.player = player;
         }
 
-        public void SpawnLevelAt(Level level, Vector3 position, bool spawnFields)
+        public void SpawnLevelAt(Level level, Vector3 position, bool donNeedAwaitStart)
         {
             VisualLevel visualLevel = visualLevelsPool.GetObject();
             visualLevel.SetPosition(position);
@@ -35,7 +35,7 @@ namespace Unravel
             level.SetVisualLevel(visualLevel);
             visualLevel.Init(level, player);
 
-            if (spawnFields)
+            if (donNeedAwaitStart)
             {
                 CreateVisualFields(level, visualLevel);
                 SetVisualFieldsPositions(visualLevel);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Unravel.DBs;
 
 namespace Unravel
 {
@@ -11,15 +10,15 @@ namespace Unravel
         /// </summary>
         public string GetLevelSeed(int bundlePack, int bundle, int levelID)
         {
-            return BundlePackInfosDB.BundlePackInfos[bundlePack].BundleInfos[bundle].LevelsInfo.Levels[levelID];
+            return DBs.BundlePackInfosDB.BundlePackInfos[bundlePack].BundleInfos[bundle].LevelsInfo.Levels[levelID];
         }
         public int GetBundlesCount(int bundlePack)
         {
-            return BundlePackInfosDB.BundlePackInfos[bundlePack].BundleInfos.Count;
+            return DBs.BundlePackInfosDB.BundlePackInfos[bundlePack].BundleInfos.Count;
         }
         public int GetLevelsInBundleCount(int bundlePack, int bundle)
         {
-            return BundlePackInfosDB.BundlePackInfos[bundlePack].BundleInfos[bundle].LevelsInfo.Levels.Count;
+            return DBs.BundlePackInfosDB.BundlePackInfos[bundlePack].BundleInfos[bundle].LevelsInfo.Levels.Count;
         }
     }
 

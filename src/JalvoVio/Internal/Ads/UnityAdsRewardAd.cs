@@ -1,5 +1,5 @@
 using System;
-using SelbeDor.MediationTest;
+using static SelbeDor.MediationTest;
 using UnityEngine;
 using UnityEngine.Advertisements;
 namespace JalvoVio.Internal.Ads
