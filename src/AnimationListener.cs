@@ -1,0 +1,5 @@
+public interface AnimationListener
+{
+    void OnAnimationStart();
+    void OnAnimationEnd();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A component next to a BaseAnimation that is told when that animation starts.
+/// </summary>
+public interface BaseAnimationTriggerable
+{
+    void OnStartAnimTrigger();
+}

@@ -1,0 +1,11 @@
+public enum CurrentGameState
+{
+    InLevelSelector,
+    InGameplay,
+    InGallery,
+    GameplayToGallery,
+    GalleryToGameplay1,
+    GalleryToGameplay2,
+    LevelSelectorToGallery,
+    GalleryToLevelSelector
+}

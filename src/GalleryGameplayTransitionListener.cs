@@ -1,0 +1,5 @@
+public interface GalleryGameplayTransitionListener
+{
+    void GalleryAndGameplayTransitionStart(bool toGallery);
+    void GalleryAndGameplayTransitionEnd(bool toGallery);
+}

@@ -1,0 +1,5 @@
+public enum IAPStorePageType
+{
+    Hints,
+    Fuel
+}

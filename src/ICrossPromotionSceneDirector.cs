@@ -1,0 +1,4 @@
+public interface ICrossPromotionSceneDirector
+{
+    void OpenLoadingScene();
+}

@@ -1,0 +1,4 @@
+public interface IInappStoreSceneDirector
+{
+    void CloseInappStoreScene();
+}

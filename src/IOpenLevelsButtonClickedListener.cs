@@ -1,0 +1,4 @@
+public interface IOpenLevelsButtonClickedListener
+{
+    void OnOpenLevelsButtonClicked(int bundlePackID, int bundleID, bool skip);
+}

@@ -1,0 +1,6 @@
+public interface IStartSceneDirector
+{
+    void OpenBundlesScene();
+    void OpenLevelsScene();
+    void OpenInappStoreScene();
+}

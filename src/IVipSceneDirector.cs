@@ -1,0 +1,4 @@
+public interface IVipSceneDirector
+{
+    void CloseVipScene();
+}

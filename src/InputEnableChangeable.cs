@@ -1,0 +1,5 @@
+public interface InputEnableChangeable
+{
+    void EnableInput();
+    void DisableInput();
+}

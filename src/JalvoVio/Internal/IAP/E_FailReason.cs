@@ -1,0 +1,7 @@
+namespace JalvoVio.Internal.IAP
+{
+    public enum E_FailReason
+    {
+        StoreNotConnected
+    }
+}

@@ -1,0 +1,9 @@
+namespace JalvoVio
+{
+    public enum RCAchievement
+    {
+        TutorialCompleted,
+        StarterCompleted,
+        GalleriesCompleted
+    }
+}

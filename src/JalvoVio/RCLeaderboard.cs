@@ -1,0 +1,7 @@
+namespace JalvoVio
+{
+    public enum RCLeaderboard
+    {
+        Levels
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+public interface LevelVisualFieldsProvider
+{
+    List<List<VisualField>> Fields { get; }
+    VisualField StartField { get; }
+    VisualField EndField { get; }
+
+    int ExistingFieldsOnLevel();
+}

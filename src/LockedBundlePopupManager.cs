@@ -1,0 +1,4 @@
+public interface LockedBundlePopupManager
+{
+    void ShowLockedBundlePopup();
+}

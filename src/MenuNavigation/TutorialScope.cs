@@ -1,0 +1,10 @@
+namespace MenuNavigation
+{
+    public class TutorialScope : Scope
+    {
+        public void EndTutorial()
+        {
+            throw new System.NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,4 @@
+public interface OnPictureClickEvent
+{
+    void OnPictureClickEvent(Level level);
+}

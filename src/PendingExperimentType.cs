@@ -1,0 +1,6 @@
+public enum PendingExperimentType
+{
+    ComboExperiment,
+    DifficultyExperiment,
+    PendingFuelExperiment
+}

@@ -1,0 +1,5 @@
+public interface PlayerMoveEvents
+{
+    void OnPlayerMoveStart(PlayerMove move, bool success);
+    void AfterPlayerMove();
+}

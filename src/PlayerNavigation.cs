@@ -1,0 +1,6 @@
+public interface PlayerNavigation
+{
+    bool InputEnable { get; set; }
+
+    void PerformMove(SwipeDirection direction);
+}

@@ -1,0 +1,4 @@
+public interface PremiumPopupShower
+{
+    void ShowPremiumPopup();
+}

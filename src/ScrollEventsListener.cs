@@ -1,0 +1,5 @@
+public interface ScrollEventsListener
+{
+    void OnBeginDrag();
+    void OnEndDrag();
+}

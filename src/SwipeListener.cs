@@ -1,0 +1,6 @@
+public interface SwipeListener
+{
+    bool InputEnable { get; set; }
+
+    void OnSwipe(SwipeDirection swipeDirection);
+}
