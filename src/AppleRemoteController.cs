@@ -121,7 +121,7 @@ public class AppleRemoteController : Singleton<AppleRemoteController>
 
 	private void Update()
 	{
-		if (PlatformRecognition.IsAppleTV)
+		if (PlatformRecognition.IsTV)
 		{
 			if (this.blockInput)
 			{

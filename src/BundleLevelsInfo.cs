@@ -88,6 +88,14 @@ public class BundleLevelsInfo : ScriptableObject
     }
 
     /// <summary>
+    /// Writes into the stored list, which Levels may hand out only a cut copy of.
+    /// </summary>
+    public void SetLevel(int index, string level)
+    {
+        levels[index] = level;
+    }
+
+    /// <summary>
     /// Sprawdza czy w ramach trwającego eksperymentu ilości leveli nie musi być zmienona.
     /// </summary>
     public List<string> Levels

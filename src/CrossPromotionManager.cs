@@ -8,6 +8,6 @@ public class CrossPromotionManager : MonoBehaviour
 {
     public void Init(ICrossPromotionSceneDirector director)
     {
-        throw new System.NotImplementedException();
+        director.OpenLoadingScene();
     }
 }

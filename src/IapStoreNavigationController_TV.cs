@@ -1,3 +1,4 @@
+using MenuNavigation;
 using UnityEngine;
 
 /// <summary>
@@ -5,8 +6,14 @@ using UnityEngine;
 /// </summary>
 public class IapStoreNavigationController_TV : MonoBehaviour
 {
+    [SerializeField]
+    private NavigationElement defaultElement;
+
+    /// <summary>
+    /// The store opens over another screen, so its default element alone takes the focus.
+    /// </summary>
     public void RefreshSelection()
     {
-        throw new System.NotImplementedException();
+        NavigationController.Instance.ActivateOnlyElement(defaultElement);
     }
 }

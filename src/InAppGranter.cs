@@ -10,9 +10,6 @@ public class InAppGranter : MonoBehaviour {
 	static Dictionary<IAPProduct, int> productPrices;
 
 	public static void GrantInapp(IAPProduct product, bool isRestoring) {
-		// Every product is recorded as bought. Products with no case here, such as the unlimited
-		// and premium ones, get only this record.
-		Singleton<PrefsDataFacade>.Instance.BuyIAP(product);
 		switch (product) {
 			case IAPProduct.HintPack1:
 			case IAPProduct.HintPack2:
@@ -30,6 +27,9 @@ public class InAppGranter : MonoBehaviour {
 				Singleton<PrefsDataFacade>.Instance.AddFuel(FuelExperiments.GetFuelInFuelPackCount(product));
 				break;
 		}
+		// Every product is recorded as bought, after its effect, so the OnIAPProductBought
+		// listeners read the new counts. Products with no case above get only this record.
+		Singleton<PrefsDataFacade>.Instance.BuyIAP(product);
 
 		if (!isRestoring) {
 			SelbeDor.Transaction.InApp.LogAll(product.ToString(), Singleton<PrefsDataFacade>.Instance.UnlockedLevelsCount());

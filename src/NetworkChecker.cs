@@ -4,6 +4,9 @@ using System.IO;
 using System.Threading;
 
 public class NetworkChecker : Singleton<NetworkChecker> {
+	[SerializeField]
+	private string m_checkUrl = "http://www.google.com";
+
 	private volatile bool m_isConnectedToInternet = false;
 	private volatile float m_cooldownTime = 0;
 
@@ -31,7 +34,7 @@ public class NetworkChecker : Singleton<NetworkChecker> {
 
 		try {
 			client = new System.Net.WebClient();
-			stream = client.OpenRead("http://www.google.com");
+			stream = client.OpenRead(m_checkUrl);
             
 			m_isConnectedToInternet = true;
 		}

@@ -21,6 +21,15 @@ public class OptionsController : MonoBehaviour
         panel.SetActive(true);
     }
 
+    /// <summary>
+    /// The close button's action: on TV the focus goes back to the options button.
+    /// </summary>
+    public void Hide()
+    {
+        panel.SetActive(false);
+        StartSceneNavigationController.OnOptionsClosed();
+    }
+
     public void OnSetLanguageClicked(AvailableLanguages language)
     {
         LocHelper.SetLanguage(language);

@@ -1,6 +1,9 @@
+using UnityEngine;
+
 /// <summary>
-/// Sits between the swipe handlers and the player: a swipe reaches the player only while the fuel
-/// rules allow moves, and it counts as a move for fuel and for the tutorial analytics.
+/// Sits between the swipe handlers and the player: a swipe reaches the player only while its input
+/// is on and the fuel rules allow moves, and it counts as a move for fuel and for the tutorial
+/// analytics (a plain swipe also by how far it was off the nearest axis).
 /// </summary>
 public class PlayerSwipeProxy
 {
@@ -18,15 +21,17 @@ public class PlayerSwipeProxy
 
     private void OnSwipe(SwipeDirection direction, InputType inputType)
     {
-        if (!fuelUseController.IsMoveAvailable())
+        if (!player.InputEnable || !fuelUseController.IsMoveAvailable())
         {
             return;
         }
 
-        if (player.InputEnable)
+        fuelUseController.OnPlayerMove();
+        TutorialLevelsAnalytic.Instance.AddSteeringEvent(inputType);
+        if (inputType == InputType.Swipe)
         {
-            fuelUseController.OnPlayerMove();
-            TutorialLevelsAnalytic.Instance.AddSteeringEvent(inputType);
+            float offAxis = SwipeHandler.lastSwipeAngle % 90f;
+            TutorialLevelsAnalytic.Instance.AddSteeringEvent(Mathf.Min(offAxis, 90f - offAxis));
         }
 
         player.OnSwipe(direction);

@@ -161,13 +161,9 @@ public class PrefsDataFacade : Singleton<PrefsDataFacade>
 	public int UnlockedLevelsCount()
 	{
 		int count = 0;
-		List<BundlePackInfo> packs = DBs.BundlePackInfosDB.BundlePackInfos;
-		for (int pack = 0; pack < packs.Count; pack++)
+		foreach (BundleStoredData data in AllBundles())
 		{
-			for (int bundle = 0; bundle < packs[pack].BundleInfos.Count; bundle++)
-			{
-				count += GetBundle(pack, bundle).levels.Count;
-			}
+			count += data.levels.Count;
 		}
 		return count;
 	}
@@ -272,6 +268,16 @@ public class PrefsDataFacade : Singleton<PrefsDataFacade>
 	public bool WasOpenedOnTV()
 	{
 		return commonVariables.WasOpenedOnTV;
+	}
+
+	/// <summary>
+	/// Also marks the game as opened on TV.
+	/// </summary>
+	public void SetNextTVFreeHintsTime(DateTime time)
+	{
+		commonVariables.WasOpenedOnTV = true;
+		commonVariables.NextTVFreeHintsTime = time.IndependentFormat();
+		SaveCommonVariables();
 	}
 	#endregion
 
@@ -485,10 +491,26 @@ public class PrefsDataFacade : Singleton<PrefsDataFacade>
 		}
 
 		// Bundles with no solved level have no serialized level bytes and are left out.
-		List<BundleStoredData> solvedBundles = bundles.FindAll(x => x.levels.Count > 0);
+		List<BundleStoredData> solvedBundles = AllBundles().FindAll(x => x.levels.Count > 0);
 		object[] state = new object[] { commonVariables, solvedBundles.ToArray() };
 		string data = CommonMethods.BytesToString(CommonMethods.SerializeToBytes(state));
 		savedGames.SaveGame(data, (newer, older) => newer);
+	}
+
+	/// <summary>
+	/// The state loaded from the cloud save (as SaveGameStateCloud writes it) replaces the local one.
+	/// </summary>
+	public void LoadGameStateCloud(string data)
+	{
+		object[] state = CommonMethods.DeserializeFromBytes<object[]>(CommonMethods.StringToBytes(data));
+		ResetData();
+		commonVariables = (CommonVariables)state[0];
+		SaveCommonVariables();
+		foreach (BundleStoredData bundle in (BundleStoredData[])state[1])
+		{
+			bundles.Add(bundle);
+			bundle.Refresh();
+		}
 	}
 
 	void SaveCommonVariables()
@@ -511,6 +533,23 @@ public class PrefsDataFacade : Singleton<PrefsDataFacade>
 			bundles.Add(data);
 		}
 		return data;
+	}
+
+	/// <summary>
+	/// Every bundle of every pack, so the cloud save also holds bundles not read yet.
+	/// </summary>
+	List<BundleStoredData> AllBundles()
+	{
+		List<BundleStoredData> result = new List<BundleStoredData>();
+		List<BundlePackInfo> packs = DBs.BundlePackInfosDB.BundlePackInfos;
+		for (int pack = 0; pack < packs.Count; pack++)
+		{
+			for (int bundle = 0; bundle < packs[pack].BundleInfos.Count; bundle++)
+			{
+				result.Add(GetBundle(pack, bundle));
+			}
+		}
+		return result;
 	}
 
 	/// <summary>

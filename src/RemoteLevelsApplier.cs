@@ -16,7 +16,7 @@ public class RemoteLevelsApplier {
                         var currentLevels = DBs.BundlePackInfosDB.BundlePackInfos[remoteLevel.packID].BundleInfos[remoteLevel.bundleID].LevelsInfo;
 
                         if (currentLevels.Levels[remoteLevel.levelID] != remoteLevel.serializedData) {
-                            currentLevels.Levels[remoteLevel.levelID] = remoteLevel.serializedData;
+                            currentLevels.SetLevel(remoteLevel.levelID, remoteLevel.serializedData);
                         }
                     }
                 }

@@ -1,34 +1,75 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
-/// Decides what is heard: effects only with the SFX option on, music only with the Music option
-/// on, nothing while muted (during an ad). No audio device exists here, so what would be heard is
-/// kept in the properties below.
+/// Plays the music and the effects through AudioSources of its own: effects only with the SFX
+/// option on, music heard only with the Music option on, nothing while muted (during an ad).
 /// </summary>
 public class SoundManager : Singleton<SoundManager>
 {
-    private bool musicStarted;
-
-    public bool IsMuted { get; private set; }
-    public bool IsMusicPlaying
+    [Serializable]
+    public class Sound
     {
-        get { return musicStarted && DeviceStoredData.Music && !IsMuted; }
+        public SoundType type;
+        public AudioClip clip;
     }
 
-    public bool IsRefreshSpinning { get; private set; }
-    public SoundType? LastSound { get; private set; }
+    [SerializeField]
+    private AudioClip musicClip;
+
+    [SerializeField]
+    private List<Sound> sounds = new List<Sound>();
+
+    private AudioSource musicSource;
+    private AudioSource effectsSource;
+    private AudioSource spinningSource;
+    private bool muted;
+
+    protected override void Awakened()
+    {
+        musicSource = gameObject.AddComponent<AudioSource>();
+        musicSource.clip = musicClip;
+        musicSource.loop = true;
+        effectsSource = gameObject.AddComponent<AudioSource>();
+        spinningSource = gameObject.AddComponent<AudioSource>();
+        spinningSource.clip = GetClip(SoundType.RefreshSpinning);
+        spinningSource.loop = true;
+        UpdateMute();
+    }
+
+    /// <summary>
+    /// The options screen only changes DeviceStoredData, so the sources follow it every frame.
+    /// </summary>
+    private void Update()
+    {
+        UpdateMute();
+    }
+
+    private void UpdateMute()
+    {
+        musicSource.mute = muted || !DeviceStoredData.Music;
+        spinningSource.mute = muted || !DeviceStoredData.SFX;
+    }
 
     public void Mute()
     {
-        IsMuted = true;
+        muted = true;
+        UpdateMute();
     }
 
     public void UnMute()
     {
-        IsMuted = false;
+        muted = false;
+        UpdateMute();
     }
 
     public void PlayMusicBG()
     {
-        musicStarted = true;
+        if (!musicSource.isPlaying)
+        {
+            musicSource.Play();
+        }
     }
 
     public void OnLevelEntered(int pathLength)
@@ -58,13 +99,12 @@ public class SoundManager : Singleton<SoundManager>
 
     public void PlayRefreshSpinning()
     {
-        IsRefreshSpinning = true;
-        Play(SoundType.RefreshSpinning);
+        spinningSource.Play();
     }
 
     public void StopRefreshSpinning()
     {
-        IsRefreshSpinning = false;
+        spinningSource.Stop();
     }
 
     public void PlayBuildingField()
@@ -114,9 +154,15 @@ public class SoundManager : Singleton<SoundManager>
 
     private void Play(SoundType soundType)
     {
-        if (!IsMuted && DeviceStoredData.SFX)
+        if (!muted && DeviceStoredData.SFX)
         {
-            LastSound = soundType;
+            effectsSource.PlayOneShot(GetClip(soundType));
         }
+    }
+
+    private AudioClip GetClip(SoundType soundType)
+    {
+        Sound sound = sounds.Find(s => s.type == soundType);
+        return sound != null ? sound.clip : null;
     }
 }

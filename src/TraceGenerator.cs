@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -5,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class TraceGenerator : MonoBehaviour
 {
+    [SerializeField]
+    private Trace tracePrefab;
+
+    private readonly Stack<Trace> freeTraces = new Stack<Trace>();
+
     private MapLayersController mapLayersController;
 
     public void Init(MapLayersController mapLayersController)
@@ -12,16 +18,27 @@ public class TraceGenerator : MonoBehaviour
         this.mapLayersController = mapLayersController;
     }
 
+    /// <summary>
+    /// Trails belong to their fields and return to the pool with them (VisualField.Remove), so a
+    /// new or restarted level holds none here.
+    /// </summary>
     public void Restart()
     {
-        throw new System.NotImplementedException();
     }
 
     /// <summary>
-    /// The trail belongs to the from field (VisualField.SetTrace); undo erases it there.
+    /// The trail belongs to the from field (VisualField.SetTrace); undo erases it there. It is drawn
+    /// under the newest painted field.
     /// </summary>
     public void Trace(VisualField from, VisualField to, bool useAnimation)
     {
-        throw new System.NotImplementedException();
+        Trace trace = PoolingObject<Trace>.Take(tracePrefab, freeTraces, transform);
+        trace.transform.SetParent(from.transform.parent);
+        foreach (SpriteRenderer renderer in trace.GetComponentsInChildren<SpriteRenderer>())
+        {
+            renderer.sortingOrder = mapLayersController.CurrentLayer;
+        }
+        trace.Draw(from, to, useAnimation);
+        from.SetTrace(trace);
     }
 }

@@ -20,7 +20,5 @@ namespace JalvoVio
         void ShowBannerAd();
 
         void HideBannerAd();
-
-        void ApplicationQuitRequest();
     }
 }

@@ -16,7 +16,7 @@ namespace EngineStandIn
         private readonly HashSet<string> packIds = new HashSet<string>();
         private int requests;
 
-        // Answers 200 to a new pack (PUT, Content-Type application/json), 409 to a pack id already kept, 400 to a body that is not a pack.
+        // Answers 200 to a GET (a network check) and to a new pack (PUT, Content-Type application/json), 409 to a pack id already kept, 400 to a body that is not a pack.
         public AnalyticsServer()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -87,6 +87,10 @@ namespace EngineStandIn
                 if (FailWith != 0)
                 {
                     return FailWith;
+                }
+                if (method == "GET")
+                {
+                    return 200;
                 }
                 if (method != "PUT")
                 {

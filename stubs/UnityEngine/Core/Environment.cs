@@ -48,6 +48,31 @@ namespace UnityEngine
             get => m_aspect > 0f ? m_aspect : (float)Screen.width / Screen.height;
             set => m_aspect = value;
         }
+
+        // The first active camera tagged MainCamera that is enabled.
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in World.Objects)
+                {
+                    Camera c = go.tag == "MainCamera" && go.activeInHierarchy ? go.GetComponent<Camera>() : null;
+                    if (c != null && c.enabled)
+                    {
+                        return c;
+                    }
+                }
+                return null;
+            }
+        }
+
+        // Orthographic: the screen spans 2*orthographicSize in height and aspect times that in width.
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            float h = orthographicSize;
+            Vector3 local = new Vector3((position.x / Screen.width * 2f - 1f) * h * aspect, (position.y / Screen.height * 2f - 1f) * h, position.z);
+            return transform.position + transform.rotation * local;
+        }
     }
 
     public sealed class Gizmos

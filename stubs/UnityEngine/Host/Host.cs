@@ -75,6 +75,14 @@ namespace EngineStandIn
             }
         }
 
+        // A prefab asset: never wakes and no search finds it; Instantiate makes live copies of it and its children.
+        public static GameObject Prefab(string name)
+        {
+            var go = new GameObject(name) { isAsset = true };
+            World.Objects.Remove(go);
+            return go;
+        }
+
         public static void SetScreen(int width, int height, float dpi = 320)
         {
             Screen.width = width;

@@ -221,17 +221,17 @@ namespace JalvoVio.Internal.RC
             // its stored data.
             if(m_conflictResolver != null && sNewer != null && sOlder !=null)
             {
-                newer.stringData = m_conflictResolver(sNewer, sOlder);
+                newer.stringData = RankingCloudHelpers.Base64Encode(m_conflictResolver(sNewer, sOlder));
             }
             else if(sNewer != null)
             {
                 Debug.LogWarning("Resolving problem : conflict resolver == null ? " + (m_conflictResolver == null) + " older snapshot is null ? " + (sOlder == null));
-                newer.stringData = sNewer;
+                newer.stringData = RankingCloudHelpers.Base64Encode(sNewer);
             }
             else if(sOlder != null)
             {
                 Debug.LogWarning("Resolving problem : conflict resolver == null ? " + (m_conflictResolver == null) + " newer snapshot is null ? " + (sNewer == null));
-                newer.stringData = sOlder;
+                newer.stringData = RankingCloudHelpers.Base64Encode(sOlder);
             }
             
             // Always resolved with the newer snapshot, even when no resolver is set.
