@@ -46,4 +46,45 @@ public class AdsTests : GameTest
         Assert.False(ads.IsInterstitialReady());
         Assert.Single(AdsHost.Shown);
     }
+    [Fact]
+    public void InterstitialBeforeALevelThenTheLevelStartsAndEnoughAdsEarnAHint()
+    {
+        var scene = LevelsScene.Open();
+        DeviceStoredData.PlayedGameInThisSession = true;
+        var popup = (InterstitialPopupController)LevelsScene.Field(scene.Director, "interstitialPopupController");
+        bool started = false;
+        scene.Director.BeforeLevelSpawned(() => started = true);
+        Assert.Equal(new[] { "video" }, AdsHost.Shown);
+        Assert.False(started);
+        Host.Step(2);
+        Assert.True(started);
+
+        StoreWorld.Set(DBs.CommonSettingsDB, ("preInterstitialEnable", true));
+        try
+        {
+            var holder = (UnityEngine.GameObject)StoreWorld.Get(popup, "holder");
+            int hints = PrefsDataFacade.Instance.GetHintsCount();
+            for (int i = 0; i < MonetizationExperiments.InterstitialsChargesRequired; i++)
+            {
+                started = false;
+                scene.Director.BeforeLevelSpawned(() => started = true);
+                Assert.True(holder.activeSelf);
+                popup.OnAdButtonClicked();
+                Host.Step(2);
+                Assert.True(started);
+                Assert.False(holder.activeSelf);
+            }
+            var reward = (InterstitialRewardPopupController)StoreWorld.Get(popup, "rewardPopupController");
+            Assert.True(((UnityEngine.GameObject)StoreWorld.Get(reward, "holder")).activeSelf);
+            reward.OnClaimRewardButtonClicked();
+            reward.OnClaimRewardButtonClicked();
+            Assert.Equal(hints + 1, PrefsDataFacade.Instance.GetHintsCount());
+            Assert.Equal(0, PrefsDataFacade.Instance.GetInterstitialChargesCount());
+            Assert.Equal(1 + MonetizationExperiments.InterstitialsChargesRequired, AdsHost.ShownCount);
+        }
+        finally
+        {
+            StoreWorld.Set(DBs.CommonSettingsDB, ("preInterstitialEnable", false));
+        }
+    }
 }

@@ -4,6 +4,12 @@ using Xunit;
 
 public class FuelTests : GameTest
 {
+    public override void Dispose()
+    {
+        InappStoreSceneManager.IsOpen = false;
+        base.Dispose();
+    }
+
     static int Fuel => PrefsDataFacade.Instance.GetFuelAmount();
 
     [Fact]
@@ -44,5 +50,36 @@ public class FuelTests : GameTest
         PrefsDataFacade.Instance.SetLastTimeFuelRecharged(DateTime.UtcNow.AddHours(-1));
         Host.Step(1);
         Assert.Equal(11, Fuel);
+    }
+    [Fact]
+    public void ALevelCostsItsBundlesFuelAndLeavingBeforeAMoveRefundsIt()
+    {
+        var scene = LevelsScene.Open(true);
+        StoreWorld.StartLevel(scene, 0, 3);
+        Assert.Equal(10 - 2, Fuel);
+        scene.Director.OnBackToGallery();
+        Assert.Equal(10, Fuel);
+    }
+
+    [Fact]
+    public void NotEnoughBrushesBlocksTheLevelAndOffersTheStore()
+    {
+        var scene = LevelsScene.Open(true);
+        StoreWorld.StoreLoads(scene.Scenes);
+        PrefsDataFacade.Instance.UseFuel(9);
+        int hints = PrefsDataFacade.Instance.GetHintsCount();
+        StoreWorld.StartLevel(scene, 0, 3);
+        Assert.Equal(1, Fuel);
+        var fuelUse = (FuelUseController)LevelsScene.Field(scene.Director, "fuelUseController");
+        var popup = (GUI_NotEnoughFuelPopup)LevelsScene.Field(fuelUse, "notEnoughFuelPopup");
+        Assert.False(fuelUse.IsMoveAvailable());
+        Assert.True(((UnityEngine.GameObject)LevelsScene.Field(popup, "holder")).activeSelf);
+        scene.Director.OnHintButtonClick();
+        Assert.Equal(hints, PrefsDataFacade.Instance.GetHintsCount());
+
+        popup.GoToStore();
+        LevelsScene.RunUntil(() => InappStoreSceneManager.IsOpen);
+        scene.Director.OnBackToGallery();
+        Assert.Equal(1, Fuel);
     }
 }

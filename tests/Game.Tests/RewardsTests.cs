@@ -38,4 +38,28 @@ public class RewardsTests : GameTest
         daily.CheckReward();
         Assert.False(holder.activeSelf);
     }
+    [Fact]
+    public void FinishingABundleTheFirstTimeGivesItsRewardOnce()
+    {
+        var scene = LevelsScene.Open();
+        Level level = StoreWorld.StartLevel(scene, 0, 1);
+        var popup = (BundleCompletePopup)LevelsScene.Field(scene.Get<LevelSelectorToGalleryTransition>(), "bundleCompletePopup");
+        var shown = (GameObject)LevelsScene.Field(LevelsScene.Field(popup, "popup"), "holder");
+        int hints = PrefsDataFacade.Instance.GetHintsCount();
+        BundleCompleteRewardController.OnLevelComplete(level, false, true);
+        popup.OnEnterToLevelSelectorFromGallery(level);
+        Assert.False(shown.activeSelf);
+
+        BundleCompleteRewardController.OnLevelComplete(level, true, true);
+        popup.OnEnterToLevelSelectorFromGallery(level);
+        Assert.True(shown.activeSelf);
+        popup.OnCloseButtonClick();
+        Assert.False(shown.activeSelf);
+        Assert.Equal(hints + MonetizationExperiments.BundleCompletedAmount, PrefsDataFacade.Instance.GetHintsCount());
+
+        BundleCompleteRewardController.OnLevelComplete(level, true, true);
+        popup.OnEnterToLevelSelectorFromGallery(level);
+        Assert.False(shown.activeSelf);
+        Assert.Equal(hints + MonetizationExperiments.BundleCompletedAmount, PrefsDataFacade.Instance.GetHintsCount());
+    }
 }

@@ -268,4 +268,46 @@ public static class StoreWorld
         item.Init(null, pack, bundle, "", new List<Color>(), Color.white, null, premiumPopup);
         return item;
     }
+    /// <summary>
+    /// Lets the first scene's director load the store scene: its SceneLoader, and the store
+    /// scene built when the load asks for it.
+    /// </summary>
+    public static void StoreLoads(ScenesDirector scenes)
+    {
+        GenericSceneInitializer<InappStoreSceneInitializer, IInappStoreSceneDirector, InappStoreSceneManager>.OnEnter = a => { };
+        InappStoreSceneManager.IsOpen = false;
+        Set(scenes, ("sceneLoader", Global<SceneLoader>()));
+        EngineStandIn.Host.SceneLoading = (scene, mode) =>
+        {
+            if (scene == SceneNames.INAPP_STORE_SCENE)
+            {
+                StoreScene();
+            }
+        };
+    }
+
+    /// <summary>
+    /// Opens bundle (pack, bundle) on its first level, as the bundles screen does, and waits for the
+    /// level to start (GameDirector.AfterLevelSpawned); where the gallery's start chain does not get
+    /// there, starts it as the gallery does when the start animation ends.
+    /// </summary>
+    public static Level StartLevel(LevelsScene scene, int pack, int bundle)
+    {
+        scene.Director.OnOpenLevelsScene(pack, bundle);
+        scene.Director.SkipToGallery();
+        for (int i = 0; i < 300 && !DeviceStoredData.PlayedGameInThisSession; i++)
+        {
+            EngineStandIn.Host.Step();
+        }
+        if (!DeviceStoredData.PlayedGameInThisSession)
+        {
+            scene.Director.AfterLevelSpawned(false);
+        }
+        return scene.Get<Gallery>().CurrentLevel;
+    }
+
+    public static List<string> Hits(string category, string action)
+    {
+        return EngineStandIn.PluginRecords.Hits.Where(h => h.Category == category && h.Action == action).Select(h => h.Label).ToList();
+    }
 }

@@ -48,9 +48,17 @@ namespace EngineStandIn
             SocialHost.Reset();
         }
 
+        private static string s_freshFolder;
+
+        // The folder made by the previous reset goes, so runs leave no data behind.
         internal static void UseFreshDataFolder()
         {
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid().ToString("N"));
+            if (s_freshFolder != null && Directory.Exists(s_freshFolder))
+            {
+                Directory.Delete(s_freshFolder, true);
+            }
+            s_freshFolder = Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid().ToString("N"));
+            Application.persistentDataPath = s_freshFolder;
         }
 
         public static void Step(float deltaTime = 1f / 60)
