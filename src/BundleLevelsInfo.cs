@@ -87,9 +87,6 @@ public class BundleLevelsInfo : ScriptableObject
         levels.AddRange(generatedLevels);
     }
 
-    /// <summary>
-    /// Writes into the stored list, which Levels may hand out only a cut copy of.
-    /// </summary>
     public void SetLevel(int index, string level)
     {
         levels[index] = level;

@@ -65,10 +65,7 @@ public class GridLayout {
 	}
 
 	/// <summary>
-	/// Lays each inner list of slots out on one line in local space: slots along x (or y when not
-	/// horizontal) spaced by sizeBetweenButtonSlots.y, lines spaced by sizeBetweenButtonSlots.x. A line is
-	/// centred on gridCenter, or starts at it when anchorToStart; hasPivotInCenter is taken as given by the
-	/// slots' own pivots.
+	/// Lays each inner list out on one line from gridCenter: slots spaced by sizeBetweenButtonSlots.y, lines by .x.
 	/// </summary>
 	public static void ArragneOnGrid<T> (Vector3 gridCenter, List<List<T>> buttonSlots, bool makeBottomToTop, Vector2 sizeBetweenButtonSlots, float additionalHeightOffset, bool anchorToStart, bool hasPivotInCenter, bool horizontalOrientation) where T : MonoBehaviour {
 		float lineSign = makeBottomToTop ? 1 : -1;

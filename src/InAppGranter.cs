@@ -27,8 +27,8 @@ public class InAppGranter : MonoBehaviour {
 				Singleton<PrefsDataFacade>.Instance.AddFuel(FuelExperiments.GetFuelInFuelPackCount(product));
 				break;
 		}
-		// Every product is recorded as bought, after its effect, so the OnIAPProductBought
-		// listeners read the new counts. Products with no case above get only this record.
+		// Every product is recorded as bought. Products with no case above, such as the unlimited
+		// and premium ones, get only this record.
 		Singleton<PrefsDataFacade>.Instance.BuyIAP(product);
 
 		if (!isRestoring) {

@@ -303,7 +303,6 @@ public class VisualField : PoolingObject<VisualField>
         if (field.PathIndex != 0)
         {
             this.gameObject.SetActive(true);
-            // A pooled tile may come from an off-path cell whose sprite was hidden.
             fieldSprite.Show();
 
             if (field.PathIndex == 1)

@@ -36,7 +36,7 @@ public static class AndroidInAppPurchaseManager
     // The listeners are read when the answer arrives, not when the call is made.
     internal static void Raise(Func<Action<BillingResult>> listeners, BillingResult result)
     {
-        PluginCallback.Later(() =>
+        FrameRunner.Later(() =>
         {
             Action<BillingResult> action = listeners();
             if (action != null)

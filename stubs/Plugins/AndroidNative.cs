@@ -39,25 +39,16 @@ public class AndroidNotificationBuilder
     // Seconds from scheduling.
     public int Time { get; private set; }
 
-    public string IconName { get; private set; }
-
-    public string LargeIconName { get; private set; }
-
-    public bool ShownIfAppIsForeground { get; private set; }
-
     public void SetIconName(string s)
     {
-        IconName = s;
     }
 
     public void SetLargeIcon(string s)
     {
-        LargeIconName = s;
     }
 
     public void ShowIfAppIsForeground(bool b)
     {
-        ShownIfAppIsForeground = b;
     }
 }
 
@@ -67,7 +58,7 @@ public class AndroidNativeUtility : SA.Common.Pattern.Singleton<AndroidNativeUti
 
     public void CheckIsPackageInstalled(string packageName)
     {
-        PluginCallback.Later(() =>
+        FrameRunner.Later(() =>
         {
             if (OnPackageCheckResult != null)
             {

@@ -20,7 +20,7 @@ public class GooglePlaySavedGamesManager : SA.Common.Pattern.Singleton<GooglePla
         {
             metas.Add(s.meta);
         }
-        PluginCallback.Later(() =>
+        FrameRunner.Later(() =>
         {
             AvailableGameSaves = metas;
             ActionAvailableGameSavesLoaded?.Invoke(new GooglePlayResult(true, "Success"));
@@ -31,7 +31,7 @@ public class GooglePlaySavedGamesManager : SA.Common.Pattern.Singleton<GooglePla
     {
         GP_Snapshot stored = SavedGamesHost.Get(name);
         GP_Snapshot s = stored == null ? null : new GP_Snapshot(name, stored.stringData, stored.meta.LastModifiedTimestamp);
-        PluginCallback.Later(() => ActionGameSaveLoaded?.Invoke(new GP_SpanshotLoadResult(s != null, s != null ? "Success" : "Snapshot not found", s)));
+        FrameRunner.Later(() => ActionGameSaveLoaded?.Invoke(new GP_SpanshotLoadResult(s != null, s != null ? "Success" : "Snapshot not found", s)));
     }
 
     public void CreateNewSnapshot(string name, string description, Texture2D image, string data, long playedTime)
@@ -42,7 +42,7 @@ public class GooglePlaySavedGamesManager : SA.Common.Pattern.Singleton<GooglePla
         if (other != null)
         {
             other.meta.Title = name;
-            PluginCallback.Later(() => ActionConflict?.Invoke(new GP_SnapshotConflict(s, other)));
+            FrameRunner.Later(() => ActionConflict?.Invoke(new GP_SnapshotConflict(s, other)));
             return;
         }
         SavedGamesHost.Store(s);
@@ -84,7 +84,7 @@ public class GP_SnapshotConflict
 
     public GP_Snapshot ConflictingSnapshot { get; private set; }
 
-    // The chosen snapshot is kept under the conflicting snapshot's name and reported as a save result.
+    // The chosen snapshot is kept under the conflict's name and reported as a save result.
     public void Resolve(GP_Snapshot s)
     {
         s.meta.Title = Snapshot.meta.Title;
@@ -125,12 +125,6 @@ namespace EngineStandIn
             return snapshots.TryGetValue(name, out s) ? s : null;
         }
 
-        // Stores a snapshot as if another device had saved it.
-        public static void Put(string name, string data, long timestamp)
-        {
-            snapshots[name] = new GP_Snapshot(name, data, timestamp);
-        }
-
         // The next save meets this snapshot from another device and raises ActionConflict instead of storing.
         public static void ConflictOnNextSave(string data, long timestamp)
         {
@@ -150,7 +144,7 @@ namespace EngineStandIn
         internal static void Store(GP_Snapshot s)
         {
             snapshots[s.meta.Title] = s;
-            PluginCallback.Later(() => GooglePlaySavedGamesManager.ActionGameSaveResult?.Invoke(new GP_SpanshotLoadResult(true, "Success", s)));
+            FrameRunner.Later(() => GooglePlaySavedGamesManager.ActionGameSaveResult?.Invoke(new GP_SpanshotLoadResult(true, "Success", s)));
         }
     }
 }

@@ -42,7 +42,7 @@ public class AdsTests : GameTest
 
         StoreWorld.Settings(false);
         Assert.True(ads.IsInterstitialReady());
-        PrefsDataFacade.Instance.BuyIAP(IAPProduct.HintPack1);
+        StoreWorld.Buy(IAPProduct.HintPack1);
         Assert.False(ads.IsInterstitialReady());
         Assert.Single(AdsHost.Shown);
     }
@@ -60,31 +60,24 @@ public class AdsTests : GameTest
         Assert.True(started);
 
         StoreWorld.Set(DBs.CommonSettingsDB, ("preInterstitialEnable", true));
-        try
+        var holder = (UnityEngine.GameObject)StoreWorld.Get(popup, "holder");
+        int hints = PrefsDataFacade.Instance.GetHintsCount();
+        for (int i = 0; i < MonetizationExperiments.InterstitialsChargesRequired; i++)
         {
-            var holder = (UnityEngine.GameObject)StoreWorld.Get(popup, "holder");
-            int hints = PrefsDataFacade.Instance.GetHintsCount();
-            for (int i = 0; i < MonetizationExperiments.InterstitialsChargesRequired; i++)
-            {
-                started = false;
-                scene.Director.BeforeLevelSpawned(() => started = true);
-                Assert.True(holder.activeSelf);
-                popup.OnAdButtonClicked();
-                Host.Step(2);
-                Assert.True(started);
-                Assert.False(holder.activeSelf);
-            }
-            var reward = (InterstitialRewardPopupController)StoreWorld.Get(popup, "rewardPopupController");
-            Assert.True(((UnityEngine.GameObject)StoreWorld.Get(reward, "holder")).activeSelf);
-            reward.OnClaimRewardButtonClicked();
-            reward.OnClaimRewardButtonClicked();
-            Assert.Equal(hints + 1, PrefsDataFacade.Instance.GetHintsCount());
-            Assert.Equal(0, PrefsDataFacade.Instance.GetInterstitialChargesCount());
-            Assert.Equal(1 + MonetizationExperiments.InterstitialsChargesRequired, AdsHost.ShownCount);
+            started = false;
+            scene.Director.BeforeLevelSpawned(() => started = true);
+            Assert.True(holder.activeSelf);
+            popup.OnAdButtonClicked();
+            Host.Step(2);
+            Assert.True(started);
+            Assert.False(holder.activeSelf);
         }
-        finally
-        {
-            StoreWorld.Set(DBs.CommonSettingsDB, ("preInterstitialEnable", false));
-        }
+        var reward = (InterstitialRewardPopupController)StoreWorld.Get(popup, "rewardPopupController");
+        Assert.True(((UnityEngine.GameObject)StoreWorld.Get(reward, "holder")).activeSelf);
+        reward.OnClaimRewardButtonClicked();
+        reward.OnClaimRewardButtonClicked();
+        Assert.Equal(hints + 1, PrefsDataFacade.Instance.GetHintsCount());
+        Assert.Equal(0, PrefsDataFacade.Instance.GetInterstitialChargesCount());
+        Assert.Equal(1 + MonetizationExperiments.InterstitialsChargesRequired, AdsHost.ShownCount);
     }
 }

@@ -8,12 +8,6 @@ using static RemoteConfigWorld;
 
 public class AnalyticsTests : GameTest
 {
-    public override void Dispose()
-    {
-        Forget();
-        base.Dispose();
-    }
-
     static List<string> Labels(string category, string action)
     {
         return PluginRecords.Hits.Where(h => h.Category == category && h.Action == action).Select(h => h.Label).ToList();

@@ -9,12 +9,6 @@ public class ExperimentsTests : GameTest
         "\"MonetizationSettings\":\"[{\\\"p\\\":100,\\\"vid\\\":\\\"m7\\\",\\\"data\\\":{\\\"hos\\\":9,\\\"hp1\\\":11,\\\"vha\\\":2}}]\"," +
         "\"FuelModeEnable\":\"true-100;false-0\",\"FuelMonetizationSettings\":\"[{\\\"p\\\":100,\\\"vid\\\":\\\"f3\\\",\\\"data\\\":{\\\"strof\\\":30,\\\"mv\\\":12,\\\"fp1\\\":7}}]\"}";
 
-    public override void Dispose()
-    {
-        Forget();
-        base.Dispose();
-    }
-
     [Fact]
     public void ExperimentsDrawFromRemoteWeightsKeepTheirVariantAcrossARestartAndChangeTheNumbers()
     {

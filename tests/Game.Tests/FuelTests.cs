@@ -40,13 +40,13 @@ public class FuelTests : GameTest
     {
         StoreWorld.Globals(true);
         Host.Step(1);
-        PrefsDataFacade.Instance.BuyIAP(IAPProduct.FuelMaxCap);
+        StoreWorld.Buy(IAPProduct.FuelMaxCap);
         Assert.Equal(15, FuelManager.Instance.GetMaxFuel());
         PrefsDataFacade.Instance.SetLastTimeFuelRecharged(DateTime.UtcNow.AddSeconds(-61));
         Host.Step(1);
         Assert.Equal(11, Fuel);
 
-        PrefsDataFacade.Instance.BuyIAP(IAPProduct.UnlimitedFuel);
+        StoreWorld.Buy(IAPProduct.UnlimitedFuel);
         PrefsDataFacade.Instance.SetLastTimeFuelRecharged(DateTime.UtcNow.AddHours(-1));
         Host.Step(1);
         Assert.Equal(11, Fuel);

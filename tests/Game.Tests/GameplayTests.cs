@@ -105,8 +105,11 @@ public class GameplayTests : GameTest
         Assert.Empty(Undo.GetMoves());
         Assert.Equal(GameplayState.Normal, State);
 
+        // Back down would pass the visited start to (1,4): a reversal, never a way on.
+        Swipes(SwipeDirection.Up);
+        Assert.DoesNotContain(new Vector2(1, 4), Mover.GetAvailableMoves().Select(f => f.Field.ID));
         // Only the finish is left to reach while other fields remain.
-        Swipes(SwipeDirection.Up, SwipeDirection.Right, SwipeDirection.Up);
+        Swipes(SwipeDirection.Right, SwipeDirection.Up);
         Assert.Equal(GameplayState.Lose, State);
 
         // A dead end.
@@ -234,7 +237,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void TheFinishOpensOnlyAsTheLastFieldAndMovesSkipEmptyCellsButNeverReverse()
+    public void TheFinishOpensOnlyAsTheLastFieldAndMovesSkipEmptyCells()
     {
         Play(0);
         Swipes(SwipeDirection.Right);

@@ -4,16 +4,14 @@ using EngineStandIn;
 using Unravel;
 using UnityEngine;
 using Xunit;
+using static LevelsScene;
+using static StoreWorld;
 
 public class LevelDataTests : GameTest
 {
     [Fact]
     public void EveryDbReturnsItsAssetWithTheValuesItsCallersRead()
     {
-        foreach (FieldInfo cached in typeof(DBs).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-        {
-            cached.SetValue(null, null);
-        }
         Experiments(LevelsComboExperimentValue.NumberOfLevelsInBundle_45);
 
         Assert.Equal(2, DBs.BundlePackInfosDB.BundlePackInfos.Count);
@@ -100,18 +98,11 @@ public class LevelDataTests : GameTest
         Assert.Equal(2, DBs.BundlePackInfosDB.BundlePackInfos.Count);
         FieldInfo removed = typeof(ComboLevelsExperimentDB).GetField("removedPacksInLessFreeContentExp", BindingFlags.Instance | BindingFlags.NonPublic);
         removed.SetValue(DBs.ComboLevelsExperimentDB, new List<string> { "premiumpack" });
-        try
-        {
-            Assert.Equal(new[] { "Pack0" }, DBs.BundlePackInfosDB.BundlePackInfos.ConvertAll(p => p.RealName));
-            Assert.Equal(2, DBs.BundlePackInfosDB.RealBundlePackInfos.Count);
-            Assert.False(DBs.BundlePackInfosDB.ExistLevel(1, 0, 0));
-            combo.Variation = LevelsComboExperimentValue.NumberOfLevelsInBundle_45;
-            Assert.True(DBs.BundlePackInfosDB.ExistLevel(1, 0, 0));
-        }
-        finally
-        {
-            removed.SetValue(DBs.ComboLevelsExperimentDB, new List<string>());
-        }
+        Assert.Equal(new[] { "Pack0" }, DBs.BundlePackInfosDB.BundlePackInfos.ConvertAll(p => p.RealName));
+        Assert.Equal(2, DBs.BundlePackInfosDB.RealBundlePackInfos.Count);
+        Assert.False(DBs.BundlePackInfosDB.ExistLevel(1, 0, 0));
+        combo.Variation = LevelsComboExperimentValue.NumberOfLevelsInBundle_45;
+        Assert.True(DBs.BundlePackInfosDB.ExistLevel(1, 0, 0));
     }
 
     [Fact]
@@ -190,20 +181,15 @@ public class LevelDataTests : GameTest
 
     private static void Experiments(LevelsComboExperimentValue combo)
     {
-        var global = new GameObject("Global");
-        global.AddComponent<GoogleTagManagerPlugin>();
-        Set(global.AddComponent<MonetizationExperiments>(), "variant", new MonetizationExperiments.Variant());
-        global.AddComponent<PrefsDataFacade>();
-        global.AddComponent<LevelsExperiments>();
-        global.AddComponent<ComboLevelsExperiment>().Variation = combo;
+        StoreWorld.Progress();
+        ComboLevelsExperiment.Instance.Variation = combo;
     }
 
     private static LevelsControllersProvider LevelsController()
     {
         var go = new GameObject("LevelsControllersProvider");
         LevelsControllersProvider controllers = go.AddComponent<LevelsControllersProvider>();
-        Set(controllers, "levelGenerator", go.AddComponent<LevelGenerator>());
-        Set(controllers, "levels", go.AddComponent<LevelsProvider>());
+        Set(controllers, "levelGenerator", go.AddComponent<LevelGenerator>(), "levels", go.AddComponent<LevelsProvider>());
         controllers.Init(null, null);
         return controllers;
     }
@@ -213,26 +199,21 @@ public class LevelDataTests : GameTest
     /// </summary>
     private static LevelSpawner Spawner()
     {
-        GameObject field = Prefab("VisualField");
+        GameObject field = Inactive("VisualField");
         var sprite = field.AddComponent<FieldSprite>();
         var splash = field.AddComponent<FieldSplashAnimations>();
         Set(splash, "spriteAnimation", field.AddComponent<SpriteStopMotionAnimation>());
-        Set(sprite, "splashAnimations", splash);
-        Set(sprite, "solidRenderer", field.AddComponent<SpriteRenderer>());
-        Set(sprite, "overlayRenderer", Child(field, "Overlay").AddComponent<SpriteRenderer>());
-        Set(sprite, "overlays", new List<Sprite> { DBs.BundlePackInfosDB.RealBundlePackInfos[0].BundleInfos[0].ColorsInfo.HsvGalleryBgSprite });
+        Set(sprite, "splashAnimations", splash, "solidRenderer", field.AddComponent<SpriteRenderer>(),
+            "overlayRenderer", Child(field, "Overlay").AddComponent<SpriteRenderer>(), "overlays", new List<Sprite> { DBs.BundlePackInfosDB.RealBundlePackInfos[0].BundleInfos[0].ColorsInfo.HsvGalleryBgSprite });
         var visualField = field.AddComponent<VisualField>();
-        Set(visualField, "fieldSprite", sprite);
-        Set(visualField, "fieldAnimations", field.AddComponent<FieldTransformAnimations>());
+        Set(visualField, "fieldSprite", sprite, "fieldAnimations", field.AddComponent<FieldTransformAnimations>());
 
-        GameObject level = Prefab("VisualLevel");
+        GameObject level = Inactive("VisualLevel");
         var visualLevel = level.AddComponent<VisualLevel>();
         var input = level.AddComponent<LevelInputModule>();
         Set(input, "scaler", level.AddComponent<ButtonPressScaler>());
-        Set(visualLevel, "fieldsPulse", level.AddComponent<FieldsPulse>());
-        Set(visualLevel, "inputModule", input);
-        Set(visualLevel, "levelAnimations", level.AddComponent<LevelAnimations>());
-        Set(visualLevel, "contentHolder", Child(level, "Content").transform);
+        Set(visualLevel, "fieldsPulse", level.AddComponent<FieldsPulse>(), "inputModule", input,
+            "levelAnimations", level.AddComponent<LevelAnimations>(), "contentHolder", Child(level, "Content").transform);
 
         var go = new GameObject("LevelSpawner");
         var fieldPool = go.AddComponent<VisualFieldPool>();
@@ -240,37 +221,8 @@ public class LevelDataTests : GameTest
         var levelPool = go.AddComponent<VisualLevelPool>();
         Set(levelPool, "prefab", visualLevel);
         LevelSpawner spawner = go.AddComponent<LevelSpawner>();
-        Set(spawner, "visualLevelsPool", levelPool);
-        Set(spawner, "fieldsPool", fieldPool);
+        Set(spawner, "visualLevelsPool", levelPool, "fieldsPool", fieldPool);
         spawner.Init(new MapLayersController(0), null);
         return spawner;
-    }
-
-    private static GameObject Prefab(string name)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
-    private static GameObject Child(GameObject parent, string name)
-    {
-        var child = new GameObject(name);
-        child.transform.SetParent(parent.transform);
-        return child;
-    }
-
-    private static void Set(object target, string field, object value)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(target, value);
-                return;
-            }
-        }
-        throw new System.MissingFieldException(target.GetType().Name, field);
     }
 }

@@ -145,11 +145,8 @@ public class OptionsTests : GameTest
     [Fact]
     public void DebugResetClearsProgressLocallyAndInTheCloudAndUnlockOpensEveryLevel()
     {
-        Global<GoogleTagManagerPlugin>();
-        Global<MonetizationExperiments>(("variant", new MonetizationExperiments.Variant()));
-        PrefsDataFacade prefs = Global<PrefsDataFacade>();
-        Global<LevelsExperiments>();
-        Global<ComboLevelsExperiment>();
+        Progress();
+        PrefsDataFacade prefs = PrefsDataFacade.Instance;
         Global<RankingCloudAdapter>();
         Social.localUser.Authenticate(ok => { });
         var debug = Global<ResetCloudAndLocalData>();

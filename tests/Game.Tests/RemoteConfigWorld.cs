@@ -15,26 +15,17 @@ static class RemoteConfigWorld
 
     public static void Remote(string json)
     {
-        if (GoogleTagManagerPlugin.SettingsPath == null)
-        {
-            GoogleTagManagerPlugin.SettingsPath = Path.Combine(Path.GetTempPath(), "gtm-" + Guid.NewGuid().ToString("N") + ".json");
-        }
+        GoogleTagManagerPlugin.SettingsPath = Path.Combine(Application.persistentDataPath, "gtm.json");
+        Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(GoogleTagManagerPlugin.SettingsPath, json);
     }
 
     // The singletons of the global prefab, inspector variants as a prefab holds them.
-    public static GameObject Globals()
+    public static void Globals()
     {
-        Set(typeof(SelbeDor.CA.AnalyticsBuilder), "experimentKey", null);
-        Set(typeof(SelbeDor.CA.AnalyticsBuilder), "containerVersion", null);
+        StoreWorld.Progress();
         GameObject go = new GameObject("Globals");
         go.SetActive(false);
-        go.AddComponent<GoogleTagManagerPlugin>();
-        Set(go.AddComponent<MonetizationExperiments>(), "variant", new MonetizationExperiments.Variant());
-        go.AddComponent<PrefsDataFacade>();
-        Set(go.AddComponent<FuelExperiments>(), "variant", new FuelExperiments.Variant());
-        go.AddComponent<LevelsExperiments>();
-        go.AddComponent<ComboLevelsExperiment>();
         go.AddComponent<LevelsSkipExperimentInitializer>();
         go.AddComponent<GoogleAnalyticsV4>();
         go.AddComponent<SelbeDor.CA>();
@@ -42,7 +33,6 @@ static class RemoteConfigWorld
         go.AddComponent(typeof(CAHelper).Assembly.GetType("SelbeDor.MicroAnalytics.MicroAnalytics"));
         go.AddComponent(typeof(CAHelper).Assembly.GetType("SelbeDor.MicroAnalytics.EventUploader"));
         go.SetActive(true);
-        return go;
     }
 
     // Same PlayerPrefs and remote config, a new world.
@@ -78,17 +68,6 @@ static class RemoteConfigWorld
         BundlePackInfosDB db = ScriptableObject.CreateInstance<BundlePackInfosDB>();
         Set(db, "bundlePackInfos", new List<BundlePackInfo> { pack });
         Set(typeof(DBs), "bundlePackInfosDB", db);
-    }
-
-    // What outlives the world: the injected DB, the fuel experiment switch, the settings file.
-    public static void Forget()
-    {
-        Set(typeof(DBs), "bundlePackInfosDB", null);
-        typeof(FuelExperiments).GetProperty("IsOn").SetValue(null, false);
-        if (GoogleTagManagerPlugin.SettingsPath != null)
-        {
-            File.Delete(GoogleTagManagerPlugin.SettingsPath);
-        }
     }
 
     // Steps game time until the condition holds (HTTP answers arrive on other threads).

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using EngineStandIn;
@@ -18,35 +17,12 @@ public class SavedProgressTests : GameTest
 {
     static PrefsDataFacade Prefs => PrefsDataFacade.Instance;
 
-    /// <summary>
-    /// The global singletons the save rests on, woken in the prefab order.
-    /// </summary>
-    static void Start()
-    {
-        Global<GoogleTagManagerPlugin>();
-        Global<MonetizationExperiments>(("variant", new MonetizationExperiments.Variant()));
-        Global<PrefsDataFacade>();
-        Global<LevelsExperiments>();
-        Global<ComboLevelsExperiment>();
-    }
+    static void Start() => StoreWorld.Progress();
 
     static void Restart()
     {
         Host.Reset(Application.persistentDataPath);
         Start();
-    }
-
-    static T Global<T>(params (string field, object value)[] fields) where T : Component
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        T c = go.AddComponent<T>();
-        foreach (var (field, value) in fields)
-        {
-            typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(c, value);
-        }
-        go.SetActive(true);
-        return c;
     }
 
     static int LevelsIn(int pack, int bundle) => DBs.BundlePackInfosDB.BundlePackInfos[pack].BundleInfos[bundle].LevelsInfo.Levels.Count;
@@ -89,33 +65,22 @@ public class SavedProgressTests : GameTest
     }
 
     [Fact]
-    public void BoughtIAPIsReportedOnceAndKeptAfterRestart()
+    public void BoughtIAPIsReportedOnceAfterItsGrantAndKeptAfterRestart()
     {
-        Start();
-        var reported = new List<IAPProduct>();
-        Prefs.OnIAPProductBought += reported.Add;
+        StoreWorld.Globals();
+        Host.Step(3);
+        var reported = new List<(IAPProduct, int)>();
+        Prefs.OnIAPProductBought += p => reported.Add((p, Prefs.GetFreeHintsCount()));
         Assert.False(Prefs.HasNoAds());
 
-        Prefs.BuyIAP(IAPProduct.PremiumPack1);
+        StoreWorld.Buy(IAPProduct.HintPerLevel);
 
-        Assert.Equal(new[] { IAPProduct.PremiumPack1 }, reported);
+        Assert.Equal(new[] { (IAPProduct.HintPerLevel, 1) }, reported);
         Restart();
-        Assert.True(Prefs.WasIAPBought(IAPProduct.PremiumPack1));
-        Assert.False(Prefs.WasIAPBought(IAPProduct.PremiumPack2));
-        Assert.Equal(1, Prefs.GetBoughtInappCount(IAPProduct.PremiumPack1));
+        Assert.True(Prefs.WasIAPBought(IAPProduct.HintPerLevel));
+        Assert.False(Prefs.WasIAPBought(IAPProduct.PremiumPack1));
+        Assert.Equal(1, Prefs.GetBoughtInappCount(IAPProduct.HintPerLevel));
         Assert.True(Prefs.HasNoAds() && DeviceStoredData.HasNoAds);
-    }
-
-    [Fact]
-    public void BoughtProductListenersReadTheGrantedCounts()
-    {
-        Start();
-        int freeHintsSeen = -1;
-        Prefs.OnIAPProductBought += p => freeHintsSeen = Prefs.GetFreeHintsCount();
-
-        InAppGranter.GrantInapp(IAPProduct.HintPerLevel, true);
-
-        Assert.Equal(1, freeHintsSeen);
     }
 
     [Fact]
@@ -137,14 +102,12 @@ public class SavedProgressTests : GameTest
     public void LevelsSkipEnrolmentIsDrawnOnlyOnce()
     {
         Start();
-        Global<LevelsSkipExperimentInitializer>();
+        StoreWorld.Global<LevelsSkipExperimentInitializer>();
         Assert.False(DeviceStoredData.IsLevelsSkipExpEnable);
-        string settings = Path.Combine(Application.persistentDataPath, "gtm.json");
-        File.WriteAllText(settings, "{\"LevelsSkipProbability\":100}");
-        GoogleTagManagerPlugin.SettingsPath = settings;
+        RemoteConfigWorld.Remote("{\"LevelsSkipProbability\":100}");
 
         Restart();
-        Global<LevelsSkipExperimentInitializer>();
+        StoreWorld.Global<LevelsSkipExperimentInitializer>();
 
         Assert.False(DeviceStoredData.IsLevelsSkipExpEnable);
     }
@@ -197,7 +160,7 @@ public class SavedProgressTests : GameTest
         Start();
         Win(0, 2, 0, 1);
         Restart();
-        Global<RankingCloudAdapter>();
+        StoreWorld.Global<RankingCloudAdapter>();
         Social.localUser.Authenticate(ok => { });
 
         Prefs.SaveGameStateCloud();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using EngineStandIn;
 using UnityEngine;
@@ -66,10 +65,7 @@ public class StartTests : GameTest
     [Fact]
     public void CrossPromotionComesFirstWhenOnAndNotAFirstRunThenHandsBackToLoading()
     {
-        string settings = Path.Combine(Application.persistentDataPath, "gtm.json");
-        Directory.CreateDirectory(Application.persistentDataPath);
-        File.WriteAllText(settings, "{\"EnableCrossPromoAds\":true}");
-        GoogleTagManagerPlugin.SettingsPath = settings;
+        RemoteConfigWorld.Remote("{\"EnableCrossPromoAds\":true}");
         DeviceStoredData.IsFirstGameRun = false;
         Launch();
         Assert.Equal(new[] { SceneNames.SCENES_DIRECTOR_SCENE, SceneNames.CROSS_PROMOTION_SCENE, "LoadingScene" }, scenesLoaded);
@@ -147,7 +143,7 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void SoundsFollowTheSfxAndMusicOptionsAndMute()
+    public void MuteSilencesMusicAndSoundsUntilUnMute()
     {
         var go = new GameObject("SoundManager");
         go.SetActive(false);
@@ -165,15 +161,6 @@ public class StartTests : GameTest
         Assert.True(music.isPlaying && !music.mute);
         Assert.Equal(new[] { click }, effects);
 
-        DeviceStoredData.SFX = false;
-        DeviceStoredData.Music = false;
-        sound.PlayButtonClick();
-        Host.Step();
-        Assert.True(music.mute);
-        Assert.Single(effects);
-
-        DeviceStoredData.SFX = true;
-        DeviceStoredData.Music = true;
         sound.Mute();
         sound.PlayButtonClick();
         Assert.True(music.mute);

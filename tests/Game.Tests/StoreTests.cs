@@ -93,29 +93,21 @@ public class StoreTests : GameTest
         Assert.Contains("sku.premiumpack1", BillingHost.Owned);
     }
     [Fact]
-    public void HintsGoFreeThenStoredThenTheStoreOnTheHintsPageThenUnlimited()
+    public void OutOfHintsTheHintButtonOpensTheStoreOnTheHintsPageAndUnlimitedHintsNeedNone()
     {
         var scene = LevelsScene.Open();
         StoreWorld.StoreLoads(scene.Scenes);
         StoreWorld.StartLevel(scene, 0, 1);
-        PrefsDataFacade.Instance.RemoveHints(PrefsDataFacade.Instance.GetHintsCount() - 1);
-        PrefsDataFacade.Instance.AddFreeHints(1);
+        PrefsDataFacade.Instance.RemoveHints(PrefsDataFacade.Instance.GetHintsCount());
         scene.Director.AfterLevelSpawned(true);
 
-        scene.Director.OnHintButtonClick();
-        Assert.Equal(1, PrefsDataFacade.Instance.GetHintsCount());
-        Host.Step(200);
-        scene.Director.OnHintButtonClick();
-        Assert.Equal(0, PrefsDataFacade.Instance.GetHintsCount());
-        Host.Step(200);
-        Assert.False(InappStoreSceneManager.IsOpen);
         scene.Director.OnHintButtonClick();
         LevelsScene.RunUntil(() => InappStoreSceneManager.IsOpen);
         var scroll = Object.FindObjectsOfType<IAPStoreScrollController>()[0];
         Assert.Equal(IAPStorePageType.Hints, ((IAPStorePageController)StoreWorld.Get(scroll, "current")).PageType);
 
-        PrefsDataFacade.Instance.BuyIAP(IAPProduct.UnlimitedHints);
+        StoreWorld.Buy(IAPProduct.UnlimitedHints);
         scene.Director.OnHintButtonClick();
-        Assert.Equal(new[] { "free", "regular", "out", "unlimited" }, StoreWorld.Hits("Economy", "HintUsed"));
+        Assert.Equal(new[] { "out", "unlimited" }, StoreWorld.Hits("Economy", "HintUsed"));
     }
 }

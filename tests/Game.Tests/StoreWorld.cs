@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using JalvoVio;
@@ -20,7 +19,7 @@ public static class StoreWorld
     static readonly IAPProduct[] Consumables =
     {
         IAPProduct.HintPack1, IAPProduct.HintPack2, IAPProduct.HintPack3, IAPProduct.HintPack4, IAPProduct.HintPerLevel,
-        IAPProduct.FuelPack1, IAPProduct.FuelPack2, IAPProduct.FuelPack3, IAPProduct.FuelPack4
+        IAPProduct.FuelPack1, IAPProduct.FuelPack2, IAPProduct.FuelPack3, IAPProduct.FuelPack4, IAPProduct.FuelMaxCap
     };
 
     /// <summary>
@@ -37,10 +36,7 @@ public static class StoreWorld
         {
             values[key] = value;
         }
-        string path = Path.Combine(Application.persistentDataPath, "gtm.json");
-        Directory.CreateDirectory(Application.persistentDataPath);
-        File.WriteAllText(path, System.Text.Json.JsonSerializer.Serialize(values));
-        GoogleTagManagerPlugin.SettingsPath = path;
+        RemoteConfigWorld.Remote(System.Text.Json.JsonSerializer.Serialize(values));
     }
 
     /// <summary>
@@ -49,12 +45,7 @@ public static class StoreWorld
     public static void Globals(bool fuelOn = false, params (string key, object value)[] settings)
     {
         Settings(fuelOn, settings);
-        Global<GoogleTagManagerPlugin>();
-        Global<MonetizationExperiments>(("variant", new MonetizationExperiments.Variant()));
-        Global<PrefsDataFacade>();
-        Global<FuelExperiments>(("variant", new FuelExperiments.Variant()));
-        Global<LevelsExperiments>();
-        Global<ComboLevelsExperiment>();
+        Progress();
         GameObject ca = Inactive("CA");
         ca.AddComponent<GoogleAnalyticsV4>();
         ca.AddComponent<SelbeDor.CA>();
@@ -68,6 +59,29 @@ public static class StoreWorld
         Global<NetworkChecker>().enabled = false;
         Global<AdAdapter>(("unityAdsAndroid", AdsConfig("gameId", "video", "rewardedVideo")));
         IapObject();
+    }
+
+    /// <summary>
+    /// The singletons the saved progress and the level data rest on, woken in the prefab order.
+    /// </summary>
+    public static void Progress()
+    {
+        Global<GoogleTagManagerPlugin>();
+        Global<MonetizationExperiments>(("variant", new MonetizationExperiments.Variant()));
+        Global<PrefsDataFacade>();
+        Global<FuelExperiments>(("variant", new FuelExperiments.Variant()));
+        Global<LevelsExperiments>();
+        Global<ComboLevelsExperiment>();
+    }
+
+    /// <summary>
+    /// A purchase the test lets through the billing stand-in, made as a store button makes it.
+    /// </summary>
+    public static void Buy(IAPProduct product)
+    {
+        EngineStandIn.BillingHost.AllowNextPurchase();
+        IAPManager.Instance.BuyProduct(product, () => { }, () => { }, () => { });
+        EngineStandIn.Host.Step(5);
     }
 
     /// <summary>
@@ -138,32 +152,12 @@ public static class StoreWorld
     {
         foreach (var (name, value) in fields)
         {
-            FieldInfo f = null;
-            for (Type t = target.GetType(); f == null && t != null; t = t.BaseType)
-            {
-                f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            }
-            if (f == null)
-            {
-                throw new ArgumentException(target.GetType().Name + " has no field " + name);
-            }
-            f.SetValue(target, value);
+            LevelsScene.Set(target, name, value);
         }
         return target;
     }
 
-    public static object Get(object target, string name)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null)
-            {
-                return f.GetValue(target);
-            }
-        }
-        throw new ArgumentException(target.GetType().Name + " has no field " + name);
-    }
+    public static object Get(object target, string name) => LevelsScene.Field(target, name);
 
     /// <summary>
     /// The purchase popup of a store item, with its state objects.

@@ -10,20 +10,6 @@ using Xunit;
 /// </summary>
 public class TvNavigationTests : GameTest
 {
-    private static void Set(object target, string field, object value)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(target, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, value) : value);
-                return;
-            }
-        }
-        throw new MissingFieldException(field);
-    }
-
     // Built inactive, fields set as a scene would, then woken.
     private static T Make<T>(Transform parent = null, params object[] fields) where T : Component
     {
@@ -34,10 +20,7 @@ public class TvNavigationTests : GameTest
             go.transform.SetParent(parent, false);
         }
         T c = go.AddComponent<T>();
-        for (int i = 0; i < fields.Length; i += 2)
-        {
-            Set(c, (string)fields[i], fields[i + 1]);
-        }
+        LevelsScene.Set(c, fields);
         go.SetActive(true);
         return c;
     }
@@ -45,7 +28,7 @@ public class TvNavigationTests : GameTest
     private static CanvasGroup Highlighted<T>(T element) where T : NavigationElement
     {
         CanvasGroup group = Make<CanvasGroup>(element.transform);
-        Set(element, "hightlight", Make<ButtonAlfaHightling>(group.transform, "canvasGroup", group, "defaultScale", Vector3.one));
+        LevelsScene.Set(element, "hightlight", Make<ButtonAlfaHightling>(group.transform, "canvasGroup", group, "defaultScale", Vector3.one));
         return group;
     }
 
@@ -99,7 +82,7 @@ public class TvNavigationTests : GameTest
         Make<BackButtonController>();
         Make<GlobalFader>();
         Make<JalvoVio.LocalNotificationAdapter>();
-        Make<BackButtonSupport>(null, "action", 1);
+        Make<BackButtonSupport>(null, "action", Enum.Parse(typeof(BackButtonSupport).GetNestedType("Action", BindingFlags.NonPublic), "ExitGame"));
         UnityEngine.UI.Button button = Make<UnityEngine.UI.Button>();
         int clicks = 0;
         button.onClick.AddListener(() => clicks++);

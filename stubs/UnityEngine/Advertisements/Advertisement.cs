@@ -29,18 +29,18 @@ namespace UnityEngine.Advertisements
     {
         public static bool IsReady(string placementId)
         {
-            return EngineStandIn.AdsHost.Ready;
+            return true;
         }
 
         public static PlacementState GetPlacementState(string placementId)
         {
-            return EngineStandIn.AdsHost.Ready ? PlacementState.Ready : PlacementState.NotAvailable;
+            return PlacementState.Ready;
         }
 
         // The ad "plays" until the next frame, then the callback gets the result the host set.
         public static void Show(string placementId, ShowOptions options)
         {
-            ShowResult result = EngineStandIn.AdsHost.Ready ? EngineStandIn.AdsHost.NextResult : ShowResult.Failed;
+            ShowResult result = EngineStandIn.AdsHost.NextResult;
             EngineStandIn.AdsHost.Shown.Add(placementId);
             if (options != null && options.resultCallback != null)
             {
@@ -58,7 +58,6 @@ namespace EngineStandIn
     // The host's part of the ad-service stand-in: NOT Unity's API.
     public static class AdsHost
     {
-        public static bool Ready = true;
         public static ShowResult NextResult = ShowResult.Finished;
         public static readonly List<string> Shown = new List<string>();
 
@@ -69,7 +68,6 @@ namespace EngineStandIn
 
         public static void Reset()
         {
-            Ready = true;
             NextResult = ShowResult.Finished;
             Shown.Clear();
         }

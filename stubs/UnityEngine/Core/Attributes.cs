@@ -31,10 +31,6 @@ namespace UnityEngine
         public SpaceAttribute()
         {
         }
-
-        public SpaceAttribute(float height)
-        {
-        }
     }
 
     public sealed class RangeAttribute : PropertyAttribute

@@ -11,10 +11,6 @@ namespace UnityEngine
         internal bool isAsset;
         internal string scene;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -111,7 +107,7 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             return components.Find(c => type.IsInstanceOfType(c) && !c.destroyed);
         }
@@ -140,7 +136,7 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInParent<T>()
+        internal T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parentT)
             {

@@ -7,14 +7,12 @@ namespace UnityEngine
     {
         Began = 0,
         Moved = 1,
-        Stationary = 2,
         Ended = 3,
         Canceled = 4
     }
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         UpArrow = 273,
         DownArrow = 274,

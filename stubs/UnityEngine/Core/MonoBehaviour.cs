@@ -74,7 +74,7 @@ namespace UnityEngine
 
         public bool allowSceneActivation { get; set; } = true;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
+        internal bool isDone { get; set; }
     }
 
     public sealed class Coroutine : YieldInstruction

@@ -239,8 +239,7 @@ namespace UnityEngine
             }
             else if (typeof(GameObject).IsAssignableFrom(t) || typeof(Component).IsAssignableFrom(t))
             {
-                var go = new GameObject(name) { isAsset = true };
-                World.Objects.Remove(go);
+                GameObject go = EngineStandIn.Host.Prefab(name);
                 o = t == typeof(GameObject) ? go : go.AddComponent(t);
             }
             else

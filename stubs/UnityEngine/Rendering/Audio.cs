@@ -13,7 +13,7 @@ namespace UnityEngine
         {
         }
 
-        public float length
+        internal float length
         {
             get { return m_Length; }
         }
@@ -28,9 +28,6 @@ namespace UnityEngine
     {
         [SerializeField]
         private AudioClip m_Clip;
-
-        [SerializeField]
-        private float m_Volume = 1f;
 
         [SerializeField]
         private bool m_Mute;
@@ -52,12 +49,6 @@ namespace UnityEngine
             set { m_Clip = value; }
         }
 
-        public float volume
-        {
-            get { return m_Volume; }
-            set { m_Volume = Mathf.Clamp01(value); }
-        }
-
         public bool mute
         {
             get { return m_Mute; }
@@ -70,7 +61,7 @@ namespace UnityEngine
             set { m_Loop = value; }
         }
 
-        // Audio runs on real time: a clip that is not looped stops after its length.
+        // Audio runs on unscaled time: a clip that is not looped stops after its length.
         public bool isPlaying
         {
             get { return m_Playing && m_Clip != null && (m_Loop || Time.unscaledTime < m_Started + m_Clip.length); }

@@ -60,7 +60,6 @@ namespace UnityEngine
     public class Material : Object
     {
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
         internal Material()
         {
@@ -74,10 +73,6 @@ namespace UnityEngine
                 foreach (KeyValuePair<string, float> p in source.floats)
                 {
                     floats[p.Key] = p.Value;
-                }
-                foreach (KeyValuePair<string, Texture> p in source.textures)
-                {
-                    textures[p.Key] = p.Value;
                 }
             }
         }
@@ -93,15 +88,9 @@ namespace UnityEngine
             floats[propertyName] = value;
         }
 
-        public Texture GetTexture(string propertyName)
-        {
-            Texture value;
-            return textures.TryGetValue(propertyName, out value) ? value : null;
-        }
-
+        // Nothing reads a texture back.
         public void SetTexture(string propertyName, Texture texture)
         {
-            textures[propertyName] = texture;
         }
     }
 

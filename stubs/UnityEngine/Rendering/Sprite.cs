@@ -10,12 +10,12 @@ namespace UnityEngine
         {
         }
 
-        public int width
+        internal int width
         {
             get { return m_Width; }
         }
 
-        public int height
+        internal int height
         {
             get { return m_Height; }
         }
@@ -29,7 +29,7 @@ namespace UnityEngine
         {
         }
 
-        public Texture2D(int width, int height)
+        internal Texture2D(int width, int height)
         {
             m_Width = width;
             m_Height = height;

@@ -7,20 +7,16 @@ namespace UnityEngine.SocialPlatforms
 {
     public enum UserScope
     {
-        Global,
-        FriendsOnly
+        Global
     }
 
     public enum TimeScope
     {
-        Today,
-        Week,
         AllTime
     }
 
     public interface IUserProfile
     {
-        string userName { get; }
         string id { get; }
     }
 
@@ -38,13 +34,10 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IAchievement
     {
-        string id { get; }
-        double percentCompleted { get; }
     }
 
     public interface IAchievementDescription
     {
-        string id { get; }
     }
 
     public interface ILeaderboard
@@ -151,11 +144,6 @@ namespace EngineStandIn
 
         internal class LocalUser : ILocalUser
         {
-            public string userName
-            {
-                get { return "Player"; }
-            }
-
             public string id
             {
                 get { return "local-player"; }

@@ -39,18 +39,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private Vector2 m_Spacing = Vector2.zero;
 
-        public Vector2 cellSize
-        {
-            get { return m_CellSize; }
-            set { m_CellSize = value; }
-        }
-
-        public Vector2 spacing
-        {
-            get { return m_Spacing; }
-            set { m_Spacing = value; }
-        }
-
         public override float minWidth
         {
             get { return m_CellSize.x; }

@@ -5,7 +5,7 @@ namespace UnityEngine.UI
 {
     // Keeps the scroll state and takes drag events; nothing moves by itself.
     [RequireComponent(typeof(RectTransform))]
-    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : UIBehaviour
     {
         [SerializeField]
         private float m_VerticalNormalizedPosition = 1f;
@@ -19,10 +19,6 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnDrag(PointerEventData eventData)
         {
         }
 

@@ -61,7 +61,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -76,17 +76,9 @@ namespace UnityEngine.UI
             get { return m_OnClick; }
             set { m_OnClick = value; }
         }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
-            {
-                m_OnClick.Invoke();
-            }
-        }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         [Serializable]
         public class ToggleEvent : UnityEvent<bool>
@@ -108,14 +100,6 @@ namespace UnityEngine.UI
                     m_IsOn = value;
                     onValueChanged.Invoke(value);
                 }
-            }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
-            {
-                isOn = !isOn;
             }
         }
     }
@@ -142,36 +126,18 @@ namespace UnityEngine.UI
             set { m_Direction = value; }
         }
 
-        // The range is the default 0..1, so value and normalizedValue are the same.
-        public float value
+        // The range is the default 0..1, so the value is the normalized value.
+        public float normalizedValue
         {
             get { return m_Value; }
             set { m_Value = Mathf.Clamp01(value); }
-        }
-
-        public float normalizedValue
-        {
-            get { return value; }
-            set { this.value = value; }
         }
     }
 
     public class InputField : Selectable
     {
-        [SerializeField]
-        private string m_Text = "";
-
-        public string text
-        {
-            get { return m_Text; }
-            set { m_Text = value ?? ""; }
-        }
-
-        public bool isFocused { get; private set; }
-
         public void ActivateInputField()
         {
-            isFocused = true;
         }
     }
 }
