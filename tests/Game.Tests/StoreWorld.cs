@@ -16,12 +16,6 @@ public static class StoreWorld
 {
     public const string FuelVariant = "{\"strof\":60,\"mv\":10,\"mvii\":5,\"vfa\":2,\"bcfa\":3,\"fp1\":20,\"fp2\":50,\"fp3\":100,\"fp4\":200}";
 
-    static readonly IAPProduct[] Consumables =
-    {
-        IAPProduct.HintPack1, IAPProduct.HintPack2, IAPProduct.HintPack3, IAPProduct.HintPack4, IAPProduct.HintPerLevel,
-        IAPProduct.FuelPack1, IAPProduct.FuelPack2, IAPProduct.FuelPack3, IAPProduct.FuelPack4, IAPProduct.FuelMaxCap
-    };
-
     /// <summary>
     /// Writes the remote config file; fuel mode on or off, plus any extra key/value pairs.
     /// </summary>
@@ -91,21 +85,9 @@ public static class StoreWorld
     public static GameObject IapObject()
     {
         GameObject go = Inactive("IAP");
-        var storeManager = Set(go.AddComponent<ProductStoreManager>(), ("m_storeItems",
-            Enum.GetNames(typeof(IAPProduct)).Select(n => new StoreItem { name = n, storeId = "sku." + n.ToLowerInvariant() }).ToList()));
-        go.AddComponent<IAPAndroidPluginAdapter>();
-        Set(go.AddComponent<ProductManager>(),
-            ("m_productStoreManager", storeManager),
-            ("m_consumable", Products(p => Consumables.Contains(p))),
-            ("m_nonConsumable", Products(p => !Consumables.Contains(p))));
-        go.AddComponent<IAPManager>();
+        FirstScene.Prefab(go, typeof(IAPManager), null);
         go.SetActive(true);
         return go;
-    }
-
-    static List<ProductInfo> Products(Func<IAPProduct, bool> which)
-    {
-        return Enum.GetValues(typeof(IAPProduct)).Cast<IAPProduct>().Where(which).Select(p => new ProductInfo { name = p.ToString() }).ToList();
     }
 
     static object AdsConfig(string id, string staticPlacement, string rewardedPlacement)
