@@ -76,7 +76,7 @@ public class PlayerMoveController : MonoBehaviour, PlayerAvailableMovesProvider,
 			PlayerMove move = new PlayerMove(from, CurrentField, direction, LastSwipeDirection);
 			LastSwipeDirection = direction;
 			playerMoveEvent.OnPlayerMoveStart(move, true);
-			iOSHapticFeedback.Instance.Trigger(iOSHapticFeedback.iOSFeedbackType.SelectionChange);
+			Haptic(iOSHapticFeedback.iOSFeedbackType.SelectionChange);
 		}
 		else
 		{
@@ -84,13 +84,13 @@ public class PlayerMoveController : MonoBehaviour, PlayerAvailableMovesProvider,
 			MoveTo(CurrentField, direction, null, false);
 			PlayerMove move2 = new PlayerMove(CurrentField, CurrentField, direction, LastSwipeDirection);
 			playerMoveEvent.OnPlayerMoveStart(move2, false);
-			iOSHapticFeedback.Instance.Trigger(iOSHapticFeedback.iOSFeedbackType.ImpactLight);
+			Haptic(iOSHapticFeedback.iOSFeedbackType.ImpactLight);
 		}
 	}
 
 	public void Undo(VisualField to, SwipeDirection moveDirection, SwipeDirection previousDirection)
 	{
-		iOSHapticFeedback.Instance.Trigger(iOSHapticFeedback.iOSFeedbackType.SelectionChange);
+		Haptic(iOSHapticFeedback.iOSFeedbackType.SelectionChange);
 		Singleton<SoundManager>.Instance.OnUndoUsed();
 		// Erases the trail on the target field, then switches CurrentField at once; the position
 		// snaps when the animation ends.
@@ -141,6 +141,17 @@ public class PlayerMoveController : MonoBehaviour, PlayerAvailableMovesProvider,
 		else
 		{
 			playerTrace.Trace(CurrentField, field, true);
+		}
+	}
+
+	/// <summary>
+	/// Only while the haptics option is on.
+	/// </summary>
+	private static void Haptic(iOSHapticFeedback.iOSFeedbackType type)
+	{
+		if (DeviceStoredData.IOSHaptic)
+		{
+			iOSHapticFeedback.Instance.Trigger(type);
 		}
 	}
 

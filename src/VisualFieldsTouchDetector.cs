@@ -22,7 +22,7 @@ public class VisualFieldsTouchDetector : MonoBehaviour
 
     /// <summary>
     /// A touch that begins on a field is a pointer-down, each frame on a field a press, and its end
-    /// a pointer-up on the field it left from.
+    /// a pointer-up on the field it left from, reported with null when it left from no field.
     /// </summary>
     private void Update()
     {
@@ -37,7 +37,10 @@ public class VisualFieldsTouchDetector : MonoBehaviour
         {
             field = field ?? lastHit;
             lastHit = null;
-            Raise(OnHitVisualField_PointerUp, field);
+            if (OnHitVisualField_PointerUp != null)
+            {
+                OnHitVisualField_PointerUp(field);
+            }
             return;
         }
 

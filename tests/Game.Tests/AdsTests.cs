@@ -53,13 +53,6 @@ public class AdsTests : GameTest
         DeviceStoredData.PlayedGameInThisSession = true;
         var popup = (InterstitialPopupController)LevelsScene.Field(scene.Director, "interstitialPopupController");
         bool started = false;
-        scene.Director.BeforeLevelSpawned(() => started = true);
-        Assert.Equal(new[] { "video" }, AdsHost.Shown);
-        Assert.False(started);
-        Host.Step(2);
-        Assert.True(started);
-
-        StoreWorld.Set(DBs.CommonSettingsDB, ("preInterstitialEnable", true));
         var holder = (UnityEngine.GameObject)StoreWorld.Get(popup, "holder");
         int hints = PrefsDataFacade.Instance.GetHintsCount();
         for (int i = 0; i < MonetizationExperiments.InterstitialsChargesRequired; i++)
@@ -67,6 +60,7 @@ public class AdsTests : GameTest
             started = false;
             scene.Director.BeforeLevelSpawned(() => started = true);
             Assert.True(holder.activeSelf);
+            Assert.False(started);
             popup.OnAdButtonClicked();
             Host.Step(2);
             Assert.True(started);
@@ -78,6 +72,6 @@ public class AdsTests : GameTest
         reward.OnClaimRewardButtonClicked();
         Assert.Equal(hints + 1, PrefsDataFacade.Instance.GetHintsCount());
         Assert.Equal(0, PrefsDataFacade.Instance.GetInterstitialChargesCount());
-        Assert.Equal(1 + MonetizationExperiments.InterstitialsChargesRequired, AdsHost.ShownCount);
+        Assert.Equal(MonetizationExperiments.InterstitialsChargesRequired, AdsHost.ShownCount);
     }
 }

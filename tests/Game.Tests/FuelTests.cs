@@ -42,6 +42,7 @@ public class FuelTests : GameTest
         Host.Step(1);
         StoreWorld.Buy(IAPProduct.FuelMaxCap);
         Assert.Equal(15, FuelManager.Instance.GetMaxFuel());
+        Assert.Contains("sku.fuelmaxcap", BillingHost.Owned);
         PrefsDataFacade.Instance.SetLastTimeFuelRecharged(DateTime.UtcNow.AddSeconds(-61));
         Host.Step(1);
         Assert.Equal(11, Fuel);

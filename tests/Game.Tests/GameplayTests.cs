@@ -226,13 +226,32 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void TappingTheNextFieldMovesThePlayerThere()
+    public void TappingTheNextFieldMovesThePlayerThereAlsoRightAfterASwipe()
     {
         Play(1);
         VisualField next = Mover.CurrentField.Up;
         LevelsScene.Tap(next);
         Host.RunSeconds(0.5f);
         Assert.Equal(next, Mover.CurrentField);
+
+        Swipes(SwipeDirection.Right);
+        next = Mover.GetAvailableMoves().Single();
+        LevelsScene.Tap(next);
+        Host.RunSeconds(0.5f);
+        Assert.Equal(next, Mover.CurrentField);
+        NoErrors();
+    }
+
+    [Fact]
+    public void MovesGiveHapticFeedbackOnlyWhileTheOptionIsOn()
+    {
+        Play(1);
+        Swipes(SwipeDirection.Up);
+        Assert.Equal(new[] { "Haptic.SelectionChange" }, PluginRecords.Calls.Where(c => c.StartsWith("Haptic.")));
+
+        DeviceStoredData.IOSHaptic = false;
+        Swipes(SwipeDirection.Right, SwipeDirection.Left);
+        Assert.Single(PluginRecords.Calls.Where(c => c.StartsWith("Haptic.")));
         NoErrors();
     }
 

@@ -139,16 +139,16 @@ public sealed class LevelsScene
     }
 
     /// <summary>
-    /// A finger drag of 240 pixels across the screen's lower left corner, away from the fields.
+    /// A finger drag of 240 pixels across the screen's lower left corner, away from the fields, then lifted.
     /// </summary>
     public static void Swipe(SwipeDirection direction)
     {
         Vector2 step = direction == SwipeDirection.Right ? new Vector2(60f, 0f) : direction == SwipeDirection.Left ? new Vector2(-60f, 0f)
             : direction == SwipeDirection.Up ? new Vector2(0f, 60f) : new Vector2(0f, -60f);
         Vector2 start = new Vector2(300f, 300f);
-        for (int i = 0; i <= 4; i++)
+        for (int i = 0; i <= 5; i++)
         {
-            Host.SetTouches(new Touch { position = start + step * i, phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved });
+            Host.SetTouches(new Touch { position = start + step * Math.Min(i, 4), phase = i == 0 ? TouchPhase.Began : i == 5 ? TouchPhase.Ended : TouchPhase.Moved });
             Host.Step();
         }
         Host.SetTouches();
