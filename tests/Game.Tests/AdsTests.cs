@@ -1,5 +1,6 @@
 using EngineStandIn;
 using JalvoVio;
+using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
@@ -21,6 +22,42 @@ public class AdsTests : GameTest
 
         Assert.Equal(new[] { true, false }, answers);
         Assert.Equal(new[] { "rewardedVideo", "rewardedVideo" }, AdsHost.Shown);
+    }
+
+    [Fact]
+    public void RewardedVideoOffersGiveTheirHintsOrBrushesOnlyForAFinishedAd()
+    {
+        using var server = new AnalyticsServer();
+        StoreWorld.Globals(true, ("MA_Enable", true), ("MA_URL", server.BaseUrl + "events"), ("MA_PacksLimit", 10));
+        Host.Step(2);
+        GameObject bundles = StoreWorld.Inactive("Bundles");
+        GameObject videoHints = StoreWorld.Child(bundles, "VideoHints");
+        var offers = StoreWorld.Set(bundles.AddComponent<BundlesSpecialOfferManager>(), ("hintPackOffer", StoreWorld.Child(bundles, "HintPack")),
+            ("videoHintsOffer", videoHints), ("fuelPackOffer", StoreWorld.Child(bundles, "FuelPack")), ("videoFuelOffer", StoreWorld.Child(bundles, "VideoFuel")));
+        var hintsOffer = StoreWorld.Set(videoHints.AddComponent<GUI_RewardedVideoOffer>(), ("rewardType", RewardType.Hints));
+        bundles.SetActive(true);
+        do { offers.OnBundlesSceneOpened(); } while (!videoHints.activeSelf);
+        int hints = PrefsDataFacade.Instance.GetHintsCount() + MonetizationExperiments.VideoHintsAmount;
+
+        hintsOffer.OnWatchAdButtonClicked();
+        Host.Step(2);
+        Assert.Equal(hints, PrefsDataFacade.Instance.GetHintsCount());
+        RemoteConfigWorld.RunUntil(() => server.Packs.Exists(p => p.Contains("\"action\":\"RewardedAdWatched\"")));
+        Assert.Contains(server.Packs, p => p.Contains("\"action\":\"RewardedAdWatched\""));
+        AdsHost.NextResult = ShowResult.Skipped;
+        hintsOffer.OnWatchAdButtonClicked();
+        Host.Step(2);
+        Assert.Equal(hints, PrefsDataFacade.Instance.GetHintsCount());
+
+        AdsHost.NextResult = ShowResult.Finished;
+        var store = StoreWorld.StoreScene().GetComponent<InappStoreSceneManager>();
+        var videoFuel = (GameObject)StoreWorld.Get(store, "rewardedVideoFuel");
+        int fuel = PrefsDataFacade.Instance.GetFuelAmount() + FuelExperiments.VideoFuelAmount;
+        store.Init(null, true, IAPStorePageType.Hints);
+        Assert.True(videoFuel.activeSelf);
+        StoreWorld.Set(videoFuel.AddComponent<GUI_RewardedVideoOffer>(), ("rewardType", RewardType.Fuel)).OnWatchAdButtonClicked();
+        Host.Step(2);
+        Assert.Equal(fuel, PrefsDataFacade.Instance.GetFuelAmount());
     }
 
     [Fact]
