@@ -15,6 +15,7 @@ public class SceneFlowTests : GameTest
     readonly AnalyticsServer server = new AnalyticsServer();
     LevelsScene levels;
     StartSceneManager start;
+    CrossPromotionManager promotion;
 
     public override void Dispose()
     {
@@ -26,10 +27,10 @@ public class SceneFlowTests : GameTest
         base.Dispose();
     }
 
-    void Launch()
+    void Launch(params (string key, object value)[] settings)
     {
         StartSceneManager.StartSceneVisitedInSessionCounter = 0;
-        Settings(false);
+        Settings(false, settings);
         Host.SceneLoading = (scene, mode) =>
         {
             if (scene == SceneNames.SCENES_DIRECTOR_SCENE)
@@ -59,6 +60,14 @@ public class SceneFlowTests : GameTest
             else if (scene == SceneNames.INAPP_STORE_SCENE)
             {
                 StoreScene();
+            }
+            else if (scene == SceneNames.CROSS_PROMOTION_SCENE)
+            {
+                GameObject root = Inactive(scene);
+                promotion = Set(root.AddComponent<CrossPromotionManager>(), ("panel", Child(root, "Panel")));
+                var manager = Set(root.AddComponent<CrossPromotionSceneManager>(), ("crossPromotionManager", promotion));
+                Set(root.AddComponent<CrossPromotionSceneInitializer>(), ("manager", manager));
+                root.SetActive(true);
             }
         };
         SceneManager.LoadScene(SceneNames.SCENES_DIRECTOR_SCENE);
@@ -125,6 +134,32 @@ public class SceneFlowTests : GameTest
         Assert.Contains(SceneNames.START_SCENE, Host.LoadedScenes);
         Assert.False(Visible(levels.Bundles, "bundlesCanvasGroup"));
         Assert.Equal(2, StartSceneManager.StartSceneVisitedInSessionCounter);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void CrossPromotionStaysUntilItsLinkOrCloseButtonThenTheLoadingSceneFollows(bool openLink)
+    {
+        DeviceStoredData.IsFirstGameRun = false;
+        Launch(("EnableCrossPromoAds", true), ("CrossPromoLink", "http://127.0.0.1/promo"));
+        LevelsScene.RunUntil(() => promotion != null);
+        Host.RunSeconds(2f);
+        Assert.Equal(new[] { SceneNames.SCENES_DIRECTOR_SCENE, SceneNames.CROSS_PROMOTION_SCENE }, Host.LoadedScenes);
+        Assert.True(((GameObject)LevelsScene.Field(promotion, "panel")).activeSelf);
+
+        if (openLink)
+        {
+            promotion.OnOpenLinkButtonClicked();
+        }
+        else
+        {
+            promotion.OnCloseButtonClicked();
+        }
+        LevelsScene.RunUntil(() => start != null);
+        Assert.Equal(openLink ? new[] { "http://127.0.0.1/promo" } : new string[0], Host.OpenedUrls);
+        Assert.Equal(new[] { SceneNames.SCENES_DIRECTOR_SCENE, SceneNames.LEVELS_SCENE, SceneNames.START_SCENE }, Host.LoadedScenes);
         Assert.Empty(Host.Errors);
     }
 }

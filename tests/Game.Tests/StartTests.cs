@@ -10,7 +10,6 @@ using Xunit;
 public class StartTests : GameTest
 {
     readonly AnalyticsServer server = new AnalyticsServer();
-    readonly List<string> scenesLoaded = new List<string>();
 
     public override void Dispose()
     {
@@ -19,24 +18,14 @@ public class StartTests : GameTest
         base.Dispose();
     }
 
-    // Loads the first scene as Unity does at launch; the start builds it, the cross-promotion scene is built when asked for.
+    // Loads the first scene as Unity does at launch; the start builds it.
     void Launch()
     {
         Host.SceneLoading = (scene, mode) =>
         {
-            scenesLoaded.Add(scene);
             if (scene == SceneNames.SCENES_DIRECTOR_SCENE)
             {
                 FirstScene.Build(server.BaseUrl);
-            }
-            else if (scene == SceneNames.CROSS_PROMOTION_SCENE)
-            {
-                var go = new GameObject("CrossPromotion");
-                go.SetActive(false);
-                var sceneManager = go.AddComponent<CrossPromotionSceneManager>();
-                FirstScene.Set(sceneManager, "crossPromotionManager", go.AddComponent<CrossPromotionManager>());
-                FirstScene.Set(go.AddComponent<CrossPromotionSceneInitializer>(), "manager", sceneManager);
-                go.SetActive(true);
             }
         };
         SceneManager.LoadScene(SceneNames.SCENES_DIRECTOR_SCENE);
@@ -59,16 +48,6 @@ public class StartTests : GameTest
         Launch();
         Assert.All(FirstScene.Globals, t => Assert.True(FirstScene.IsAwake(t), t.Name));
         Assert.True(Social.localUser.authenticated);
-        Assert.Equal(new[] { SceneNames.SCENES_DIRECTOR_SCENE, "LoadingScene" }, Host.LoadedScenes);
-    }
-
-    [Fact]
-    public void CrossPromotionComesFirstWhenOnAndNotAFirstRunThenHandsBackToLoading()
-    {
-        RemoteConfigWorld.Remote("{\"EnableCrossPromoAds\":true}");
-        DeviceStoredData.IsFirstGameRun = false;
-        Launch();
-        Assert.Equal(new[] { SceneNames.SCENES_DIRECTOR_SCENE, SceneNames.CROSS_PROMOTION_SCENE, "LoadingScene" }, scenesLoaded);
         Assert.Equal(new[] { SceneNames.SCENES_DIRECTOR_SCENE, "LoadingScene" }, Host.LoadedScenes);
     }
 

@@ -28,6 +28,11 @@ namespace UnityEngine
         {
             Host.QuitRequested = true;
         }
+
+        public static void OpenURL(string url)
+        {
+            Host.OpenedUrls.Add(url);
+        }
     }
 
     public sealed class Screen

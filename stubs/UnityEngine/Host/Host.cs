@@ -15,6 +15,8 @@ namespace EngineStandIn
         public static List<string> Log { get; } = new List<string>();
         public static List<string> Errors { get; } = new List<string>();
         public static bool QuitRequested { get; internal set; }
+        // The addresses Application.OpenURL was asked to open.
+        public static List<string> OpenedUrls { get; } = new List<string>();
 
         public static void Reset(string persistentDataPath = null)
         {
@@ -43,6 +45,7 @@ namespace EngineStandIn
             Log.Clear();
             Errors.Clear();
             QuitRequested = false;
+            OpenedUrls.Clear();
             SceneLoading = null;
             AdsHost.Reset();
             SocialHost.Reset();
