@@ -475,7 +475,7 @@ public class PrefsDataFacade : Singleton<PrefsDataFacade>
 	/// <summary>
 	/// Hands the whole state (CommonVariables and the solved bundles, as one Base64 text) to the
 	/// saved-games component beside RankingCloudAdapter, when there is one and it is signed in.
-	/// On a conflict the newer save wins.
+	/// On a conflict the two saves are combined (see Combine), the newer one as the base.
 	/// </summary>
 	public void SaveGameStateCloud()
 	{
@@ -490,27 +490,66 @@ public class PrefsDataFacade : Singleton<PrefsDataFacade>
 			return;
 		}
 
-		// Bundles with no solved level have no serialized level bytes and are left out.
-		List<BundleStoredData> solvedBundles = AllBundles().FindAll(x => x.levels.Count > 0);
-		object[] state = new object[] { commonVariables, solvedBundles.ToArray() };
-		string data = CommonMethods.BytesToString(CommonMethods.SerializeToBytes(state));
-		savedGames.SaveGame(data, (newer, older) => newer);
+		savedGames.SaveGame(ToCloudState(commonVariables, AllBundles()), (newer, older) =>
+		{
+			object[] state = FromCloudState(newer);
+			List<BundleStoredData> newerBundles = new List<BundleStoredData>((BundleStoredData[])state[1]);
+			Combine((CommonVariables)state[0], newerBundles, older);
+			newerBundles.ForEach(x => x.RefreshSerialized());
+			return ToCloudState((CommonVariables)state[0], newerBundles);
+		});
 	}
 
 	/// <summary>
-	/// The state loaded from the cloud save (as SaveGameStateCloud writes it) replaces the local one.
+	/// The state loaded from the cloud save (as SaveGameStateCloud writes it) is combined into the
+	/// local one (see Combine), which is then saved and sent back to the cloud.
 	/// </summary>
 	public void LoadGameStateCloud(string data)
 	{
-		object[] state = CommonMethods.DeserializeFromBytes<object[]>(CommonMethods.StringToBytes(data));
-		ResetData();
-		commonVariables = (CommonVariables)state[0];
+		// Reads every bundle from PlayerPrefs into bundles first.
+		AllBundles();
+		Combine(commonVariables, bundles, data);
 		SaveCommonVariables();
-		foreach (BundleStoredData bundle in (BundleStoredData[])state[1])
+		bundles.ForEach(x => x.Refresh());
+		SaveGameStateCloud();
+	}
+
+	/// <summary>
+	/// Adds the other side's cloud state to the base side: the solved levels and bought products
+	/// of both, the larger hints and fuel; a level solved on both and every other value stay as the
+	/// base side has them. The changed bundles still need a Refresh.
+	/// </summary>
+	static void Combine(CommonVariables variables, List<BundleStoredData> bundles, string other)
+	{
+		object[] state = FromCloudState(other);
+		CommonVariables otherVariables = (CommonVariables)state[0];
+		variables.Hints = Math.Max(variables.Hints, otherVariables.Hints);
+		variables.Fuel = Math.Max(variables.Fuel, otherVariables.Fuel);
+		otherVariables.BoughtIAPs().ForEach(variables.BuyIAP);
+		foreach (BundleStoredData otherBundle in (BundleStoredData[])state[1])
 		{
-			bundles.Add(bundle);
-			bundle.Refresh();
+			BundleStoredData bundle = bundles.Find(x => x.PackID == otherBundle.PackID && x.BundleID == otherBundle.BundleID);
+			if (bundle == null)
+			{
+				bundles.Add(otherBundle);
+				continue;
+			}
+			bundle.levels.AddRange(otherBundle.levels.FindAll(x => !bundle.levels.Exists(y => y.ID == x.ID)));
 		}
+	}
+
+	/// <summary>
+	/// Bundles with no solved level have no serialized level bytes and are left out.
+	/// </summary>
+	static string ToCloudState(CommonVariables variables, List<BundleStoredData> allBundles)
+	{
+		object[] state = new object[] { variables, allBundles.FindAll(x => x.levels.Count > 0).ToArray() };
+		return CommonMethods.BytesToString(CommonMethods.SerializeToBytes(state));
+	}
+
+	static object[] FromCloudState(string data)
+	{
+		return CommonMethods.DeserializeFromBytes<object[]>(CommonMethods.StringToBytes(data));
 	}
 
 	void SaveCommonVariables()

@@ -109,8 +109,16 @@ namespace FriendClassesOnlyForPrefsDataFacade
 		/// </summary>
 		public void Refresh()
 		{
-			levelsDataSerialized = CommonMethods.SerializeToBytes(levels.ToArray());
+			RefreshSerialized();
 			PlayerPrefs.SetString(PREFS_IDENTIFICATOR, CommonMethods.BytesToString(levelsDataSerialized));
+		}
+
+		/// <summary>
+		/// Refresh without the PlayerPrefs write, for bundles that are not this device's.
+		/// </summary>
+		public void RefreshSerialized()
+		{
+			levelsDataSerialized = CommonMethods.SerializeToBytes(levels.ToArray());
 		}
 		#endregion
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using EngineStandIn;
 using JalvoVio;
 using UnityEngine;
@@ -125,30 +126,78 @@ public class RankingCloudTests : GameTest
         Assert.Equal("mine", RankingCloudHelpers.Base64Decode(SavedGamesHost.Get("SaveGame").stringData));
     }
 
-    [Fact]
-    public void ConflictKeepsTheNewerSave()
+    static readonly List<Vector2> PathA = new List<Vector2> { new Vector2(0, 0), new Vector2(1, 0) };
+    static readonly List<Vector2> PathB = new List<Vector2> { new Vector2(0, 0), new Vector2(0, 1) };
+
+    // One device's progress: pack 0 levels as (bundle, level), each solved with the path.
+    static void Progress(List<Vector2> path, IAPProduct product, int hints, int fuel, params (int, int)[] levels)
     {
+        PrefsDataFacade facade = PrefsDataFacade.Instance;
+        foreach ((int bundle, int level) in levels)
+        {
+            facade.UnlockLevel(0, bundle, level, path);
+        }
+        facade.BuyIAP(product);
+        facade.AddHints(hints - facade.GetHintsCount());
+        facade.AddFuel(fuel - facade.GetFuelAmount());
+    }
+
+    // Another device saves its progress to the cloud; a fresh world follows.
+    static void OtherDeviceSaves()
+    {
+        Globals().p_rankingInstance.Login();
+        Progress(PathB, IAPProduct.HintPerLevel, 9, 25, (1, 0), (1, 1));
+        Host.SendApplicationPause(true);
+        Host.Step(10);
+        Host.Reset();
+    }
+
+    // A fresh device signs in and loads the cloud save.
+    static void FreshDeviceLoads()
+    {
+        Host.Reset();
+        Globals().p_rankingInstance.Login();
+        Host.Step(10);
+    }
+
+    // Both devices' progress, 0-1-0 (solved on both) with PathA.
+    static void AssertCombined()
+    {
+        PrefsDataFacade facade = PrefsDataFacade.Instance;
+        Assert.Equal(PathA, facade.GetLevelSolution(0, 1, 0));
+        Assert.Equal(PathB, facade.GetLevelSolution(0, 1, 1));
+        Assert.Equal(PathA, facade.GetLevelSolution(0, 2, 0));
+        Assert.True(facade.WasIAPBought(IAPProduct.HintPerLevel) && facade.WasIAPBought(IAPProduct.UnlimitedHints));
+        Assert.Equal(15, facade.GetHintsCount());
+        Assert.Equal(25, facade.GetFuelAmount());
+    }
+
+    [Fact]
+    public void LoadCombinesTheCloudSaveWithThisDevicesProgressAndSavesItBack()
+    {
+        OtherDeviceSaves();
         RankingCloudAdapter adapter = Globals();
+        Progress(PathA, IAPProduct.UnlimitedHints, 15, 20, (2, 0), (1, 0));
         adapter.p_rankingInstance.Login();
-        SolveLevels(0, 1, 0, 1);
-        PrefsDataFacade.Instance.SaveGameStateCloud();
-        Host.Step(5);
-        string first = SavedGamesHost.Get("SaveGame").stringData;
-        SolveLevels(0, 1, 1, 2);
-        long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        Host.Step(10);
+        AssertCombined();
+        FreshDeviceLoads();
+        AssertCombined();
+    }
 
-        SavedGamesHost.ConflictOnNextSave(first, now - 60000);
-        PrefsDataFacade.Instance.SaveGameStateCloud();
-        Host.Step(5);
-        string mine = SavedGamesHost.Get("SaveGame").stringData;
-        PrefsDataFacade.Instance.SaveGameStateCloud();
-        Host.Step(5);
-        Assert.Equal(SavedGamesHost.Get("SaveGame").stringData, mine);
-
-        SavedGamesHost.ConflictOnNextSave(first, now + 60000);
-        PrefsDataFacade.Instance.SaveGameStateCloud();
-        Host.Step(5);
-        Assert.Equal(first, SavedGamesHost.Get("SaveGame").stringData);
+    [Fact]
+    public void ConflictCombinesBothSavesTheNewerAsTheBase()
+    {
+        OtherDeviceSaves();
+        string older = SavedGamesHost.Get("SaveGame").stringData;
+        SavedGamesHost.Reset();
+        Globals().p_rankingInstance.Login();
+        Progress(PathA, IAPProduct.UnlimitedHints, 15, 20, (2, 0), (1, 0));
+        SavedGamesHost.ConflictOnNextSave(older, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 60000);
+        Host.SendApplicationPause(true);
+        Host.Step(10);
+        FreshDeviceLoads();
+        AssertCombined();
     }
 
     [Fact]
