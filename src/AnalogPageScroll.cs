@@ -309,8 +309,9 @@ public abstract class AnalogPageScroll<T> : MonoBehaviour, ActivationControl
 
 	private void ScrollInDirection(int direction)
 	{
-		// Arrow keys are ignored while dragging, and at either end of the list.
-		if (!scrolling && IsMoveAvailableInDirection(direction))
+		// Arrow keys are ignored while dragging, and at either end of the list. The direction is an
+		// index step, so the input inversion that IsMoveAvailableInDirection applies is undone.
+		if (!scrolling && IsMoveAvailableInDirection(direction * (int)InvertInputFactor))
 		{
 			if (snapCoroutine != null)
 			{

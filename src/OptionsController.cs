@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using MenuNavigation;
 using UnityEngine;
 
 /// <summary>
@@ -13,12 +14,18 @@ public class OptionsController : MonoBehaviour
     private List<GUI_OptionsToggle> toggles;
 
     /// <summary>
-    /// The toggles read the stored values each time the panel opens.
+    /// The toggles read the stored values each time the panel opens. On TV the panel's first
+    /// element takes the focus and the remote's Menu button closes it.
     /// </summary>
     public void Show()
     {
         toggles.ForEach(x => x.Init());
         panel.SetActive(true);
+        if (PlatformRecognition.IsTV)
+        {
+            NavigationController.Instance.ActivateOnlyElement(panel.GetComponentInChildren<NavigationElement>());
+            BackButtonSupport_TV.Instance.Add(Hide);
+        }
     }
 
     /// <summary>
@@ -27,6 +34,10 @@ public class OptionsController : MonoBehaviour
     public void Hide()
     {
         panel.SetActive(false);
+        if (PlatformRecognition.IsTV)
+        {
+            BackButtonSupport_TV.Instance.Remove(Hide);
+        }
         StartSceneNavigationController.OnOptionsClosed();
     }
 

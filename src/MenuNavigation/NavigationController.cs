@@ -1,11 +1,16 @@
+using UnityEngine;
+
 namespace MenuNavigation
 {
     /// <summary>
-    /// Holds the TV remote focus and hands the remote's touch directions and select click to the
-    /// focused element, or to the last activated scope while no element holds the focus.
+    /// Holds the TV remote focus and hands the remote's touch directions, D-pad arrows and select
+    /// click to the focused element, or to the last activated scope while no element holds the focus.
     /// </summary>
     public class NavigationController : Singleton<NavigationController>
     {
+        // The arrow keys in the order of NavigationDirection.
+        private static readonly KeyCode[] DirectionKeys = { KeyCode.LeftArrow, KeyCode.UpArrow, KeyCode.RightArrow, KeyCode.DownArrow };
+
         public NavigationElement ActiveElement { get; set; }
 
         internal Scope ActiveScope { get; set; }
@@ -54,12 +59,27 @@ namespace MenuNavigation
             ActiveScope = null;
         }
 
+        private NavigationElement Receiver
+        {
+            get { return ActiveElement != null ? ActiveElement : ActiveScope; }
+        }
+
+        private void Update()
+        {
+            for (int i = 0; i < DirectionKeys.Length; i++)
+            {
+                if (PlatformRecognition.IsTV && Receiver != null && Input.GetKeyDown(DirectionKeys[i]))
+                {
+                    Receiver.PerformNavigation(new NavigationInfo { Direction = (NavigationDirection)i });
+                }
+            }
+        }
+
         private void OnExecuteDirection(NavigationDirectionV2 direction)
         {
-            NavigationElement receiver = ActiveElement != null ? ActiveElement : ActiveScope;
-            if (receiver != null)
+            if (Receiver != null)
             {
-                receiver.PerformNavigation(new NavigationInfoV2 { Direction = direction });
+                Receiver.PerformNavigation(new NavigationInfoV2 { Direction = direction });
             }
         }
 

@@ -26,12 +26,13 @@ public sealed class LevelsScene
         typeof(ConstantSwipeHandler), typeof(VisualFieldsTouchDetector)
     };
 
-    // Components a prefab holds on its root, by the prefab field's name.
+    // Components a prefab or object holds on its root, by the field's name.
     static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
     {
         ["bundlePrefab"] = new[] { typeof(BundleVisualItem) },
         ["bundlesPackPrefab"] = new[] { typeof(BundlePackVisualItem), typeof(RatioScale), typeof(GUI_BundlePremiumPopup) },
         ["scrollDotPrefab"] = new[] { typeof(ScrollDot) },
+        ["premiumObject"] = new[] { typeof(MenuNavigation.ContainerScope) },
     };
 
     readonly Dictionary<Type, Component> shared = new Dictionary<Type, Component>();
@@ -355,6 +356,11 @@ public sealed class LevelsScene
         if (typeof(Component).IsAssignableFrom(type) && (!type.IsAbstract || type.Assembly == typeof(GameDirector).Assembly))
         {
             return Need(type, owner, name);
+        }
+        if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly == typeof(GameDirector).Assembly)
+        {
+            // A serializable class field, which Unity's serializer never leaves null.
+            return Activator.CreateInstance(type, true);
         }
         if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
         {

@@ -115,12 +115,15 @@ public class OptionsTests : GameTest
     }
 
     [Fact]
-    public void ClosingTheOptionsOnTvGivesTheFocusBackToTheOptionsButton()
+    public void OnTvTheOptionsTakeTheFocusAndMenuClosesThemGivingItBackToTheOptionsButton()
     {
         Host.SetScreen(1920, 1080);
+        Global<AppleRemoteController>();
         Global<NavigationController>();
+        Global<BackButtonSupport_TV>();
         GameObject scene = Inactive("StartScene_TV");
         OptionsController options = Options(scene, out GameObject panel);
+        Add<ClickableElement>(panel, "Close");
         var navigation = Add<StartSceneNavigationController>(scene, "Navigation", ("iapStoreButton", Add<ClickableElement>(scene, "Store")),
             ("optionsButton", Add<ClickableElement>(scene, "OptionsButton")), ("playButton", Add<ClickableElement>(scene, "Play")));
         var start = Start<StartSceneManager_TV>(scene, options);
@@ -129,12 +132,15 @@ public class OptionsTests : GameTest
         try
         {
             start.OnOptionsButtonClicked();
-            Assert.Equal("Play", NavigationController.Instance.ActiveElement.name);
+            Assert.Equal("Close", NavigationController.Instance.ActiveElement.name);
+            Assert.False(UnityEngine.Apple.TV.Remote.allowExitToHome);
 
-            options.Hide();
+            Host.PressButton("Menu");
+            Host.Step(1);
 
             Assert.False(panel.activeSelf);
             Assert.Equal("OptionsButton", NavigationController.Instance.ActiveElement.name);
+            Assert.True(UnityEngine.Apple.TV.Remote.allowExitToHome);
         }
         finally
         {

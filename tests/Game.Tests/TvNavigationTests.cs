@@ -145,6 +145,50 @@ public class TvNavigationTests : GameTest
     }
 
     [Fact]
+    public void DpadArrowsMoveFocusAlongNavigation()
+    {
+        RemoteOnTv();
+        MenuNavigation.Button ok = Make<MenuNavigation.Button>();
+        MenuNavigation.Button cancel = Make<MenuNavigation.Button>();
+        ok.GetNavigation().Right = cancel;
+        cancel.GetNavigation().Left = ok;
+        NavigationController.Instance.Activate(ok);
+
+        Host.PressKey(KeyCode.RightArrow);
+        Host.Step(1);
+        Assert.Same(cancel, NavigationController.Instance.ActiveElement);
+
+        Host.PressKey(KeyCode.LeftArrow);
+        Host.Step(1);
+        Assert.Same(ok, NavigationController.Instance.ActiveElement);
+    }
+
+    [Fact]
+    public void ArrowsPageTheBundlePacksOnTvAndStopAtTheEnds()
+    {
+        RemoteOnTv();
+        LevelsScene scene = LevelsScene.Open();
+        scene.Bundles.OpenBundles();
+        Host.Step(2);
+        BundlesHorizontalScroll scroll = scene.Get<BundlesHorizontalScroll>();
+        int last = DBs.BundlePackInfosDB.BundlePackInfos.Count - 1;
+        int Page(KeyCode key, int times)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Host.PressKey(key);
+                Host.RunSeconds(1f);
+            }
+            return (int)LevelsScene.Field(scroll, "currentObjectIndex");
+        }
+
+        Assert.Equal(0, Page(KeyCode.LeftArrow, 1));
+        Assert.Equal(last, Page(KeyCode.RightArrow, last + 1));
+        Assert.Equal(last - 1, Page(KeyCode.LeftArrow, 1));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void RemoteClickOnFocusedButtonActsLikeATap()
     {
         RemoteOnTv();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Input, Touch, TouchPhase, KeyCode): not Unity's code.
+// Stand-in for the Unity engine (UnityEngine.Input, Touch, TouchPhase, KeyCode, Apple.TV.Remote): not Unity's code.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -64,5 +64,14 @@ namespace UnityEngine
             s_nextButtons.Clear();
             s_axes.Clear();
         }
+    }
+}
+
+namespace UnityEngine.Apple.TV
+{
+    // The tvOS remote's setting, kept as set.
+    public static class Remote
+    {
+        public static bool allowExitToHome { get; set; }
     }
 }
