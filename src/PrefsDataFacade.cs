@@ -516,7 +516,7 @@ public class PrefsDataFacade : Singleton<PrefsDataFacade>
 
 	/// <summary>
 	/// Adds the other side's cloud state to the base side: the solved levels and bought products
-	/// of both, the larger hints and fuel; a level solved on both and every other value stay as the
+	/// of both, the larger hints, free hints and fuel; a level solved on both and every other value stay as the
 	/// base side has them. The changed bundles still need a Refresh.
 	/// </summary>
 	static void Combine(CommonVariables variables, List<BundleStoredData> bundles, string other)
@@ -524,6 +524,7 @@ public class PrefsDataFacade : Singleton<PrefsDataFacade>
 		object[] state = FromCloudState(other);
 		CommonVariables otherVariables = (CommonVariables)state[0];
 		variables.Hints = Math.Max(variables.Hints, otherVariables.Hints);
+		variables.FreeHints = Math.Max(variables.FreeHints, otherVariables.FreeHints);
 		variables.Fuel = Math.Max(variables.Fuel, otherVariables.Fuel);
 		otherVariables.BoughtIAPs().ForEach(variables.BuyIAP);
 		foreach (BundleStoredData otherBundle in (BundleStoredData[])state[1])

@@ -137,7 +137,7 @@ public class RankingCloudTests : GameTest
         {
             facade.UnlockLevel(0, bundle, level, path);
         }
-        facade.BuyIAP(product);
+        InAppGranter.GrantInapp(product, true);
         facade.AddHints(hints - facade.GetHintsCount());
         facade.AddFuel(fuel - facade.GetFuelAmount());
     }
@@ -169,6 +169,7 @@ public class RankingCloudTests : GameTest
         Assert.Equal(PathA, facade.GetLevelSolution(0, 2, 0));
         Assert.True(facade.WasIAPBought(IAPProduct.HintPerLevel) && facade.WasIAPBought(IAPProduct.UnlimitedHints));
         Assert.Equal(15, facade.GetHintsCount());
+        Assert.Equal(1, facade.GetFreeHintsCount());
         Assert.Equal(25, facade.GetFuelAmount());
     }
 
@@ -178,11 +179,18 @@ public class RankingCloudTests : GameTest
         OtherDeviceSaves();
         RankingCloudAdapter adapter = Globals();
         Progress(PathA, IAPProduct.UnlimitedHints, 15, 20, (2, 0), (1, 0));
+        InAppGranter.GrantInapp(IAPProduct.HintPerLevel, true);
         adapter.p_rankingInstance.Login();
         Host.Step(10);
         AssertCombined();
         FreshDeviceLoads();
         AssertCombined();
+
+        // The free hint per level bought on the other device is given at this device's level start.
+        Host.Reset(Application.persistentDataPath);
+        LevelsScene scene = LevelsScene.Open();
+        StoreWorld.StartLevel(scene, 0, 1);
+        Assert.Equal(1, scene.Director.FreeHintsCount);
     }
 
     [Fact]
