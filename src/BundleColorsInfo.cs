@@ -44,7 +44,7 @@ public class BundleColorsInfo : ScriptableObject
     /// precedence afterwards.
     /// </summary>
     [SerializeField]
-    private Color progressBarColor = new Color(225f, 227f, 222f);
+    private Color progressBarColor = new Color(225f/255f, 227f/255f, 222f/255f);
 
     [SerializeField]
     private Color canvasColor;

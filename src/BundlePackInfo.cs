@@ -34,6 +34,7 @@ public class BundlePackInfo
     /// </summary>
     public BundlePackInfo(BundlePackInfo other)
     {
+        id = other.id;
         name = other.name;
         isPremium = other.isPremium;
         premiumPrice = other.premiumPrice;
@@ -107,6 +108,14 @@ public class BundlePackInfo
         {
             bundleInfos = value;
         }
+    }
+
+    /// <summary>
+    /// The unfiltered serialized list.
+    /// </summary>
+    public List<BundleInfo> RealBundleInfos
+    {
+        get { return bundleInfos; }
     }
     #endregion
 

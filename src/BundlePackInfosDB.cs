@@ -97,9 +97,9 @@ public class BundlePackInfosDB : ScriptableObject
     public void SetEasyMediumHardSequence()
     {
         int currentDifficulty = 1;
-        // BundleInfos returns a copy, so removals here leave the pack untouched until the setter
-        // below writes the new order.
-        List<BundleInfo> firstPackInfos = BundlePackInfos[0].BundleInfos;
+        // A copy of the unfiltered list, so removals here leave the pack untouched until the setter
+        // below writes the new order, and bundles hidden by the experiment keep their place in it.
+        List<BundleInfo> firstPackInfos = new List<BundleInfo>(BundlePackInfos[0].RealBundleInfos);
         List<BundleInfo> sortByDifficulty = new List<BundleInfo>();
         // Pierwszy - łatwy ! 
         sortByDifficulty.Add(firstPackInfos[0]);
@@ -107,10 +107,11 @@ public class BundlePackInfosDB : ScriptableObject
         firstPackInfos.RemoveAt(0);
 
         // Cycles difficulty 1 to 4 and takes one matching bundle per step, giving an easy, medium,
-        // hard, expert rotation while bundles remain.
+        // hard, expert rotation while bundles remain. Difficulties outside 1 to 4 count as the
+        // nearest end.
         while (firstPackInfos.Count> 0)
         {
-            BundleInfo current = firstPackInfos.FirstOrDefault(x => x.LevelsInfo.Difficulty == currentDifficulty);
+            BundleInfo current = firstPackInfos.FirstOrDefault(x => Mathf.Clamp(x.LevelsInfo.Difficulty, 1, 4) == currentDifficulty);
             if (current != null)
             {
                 sortByDifficulty.Add(current);
@@ -131,7 +132,7 @@ public class BundlePackInfosDB : ScriptableObject
     public void SetEasyEasyMediumMediumSequence()
     {
         int currentDifficulty = 1;
-        List<BundleInfo> firstPackInfos = BundlePackInfos[0].BundleInfos;
+        List<BundleInfo> firstPackInfos = new List<BundleInfo>(BundlePackInfos[0].RealBundleInfos);
         List<BundleInfo> sortByDifficulty = new List<BundleInfo>();
         // Pierwszy - łatwy ! 
         sortByDifficulty.Add(firstPackInfos[0]);
@@ -141,7 +142,7 @@ public class BundlePackInfosDB : ScriptableObject
         // in ascending difficulty.
         while (firstPackInfos.Count > 0)
         {
-            BundleInfo current = firstPackInfos.FirstOrDefault(x => x.LevelsInfo.Difficulty == currentDifficulty);
+            BundleInfo current = firstPackInfos.FirstOrDefault(x => Mathf.Clamp(x.LevelsInfo.Difficulty, 1, 4) == currentDifficulty);
             if (current != null)
             {
                 sortByDifficulty.Add(current);

@@ -78,9 +78,7 @@ public class LevelBundlesGenerator : MonoBehaviour {
 				bestUsability = currentUsability;
 			}
 
-			// An early stop can accept a level with more crossings than the target, even if that
-			// level did not replace the best.
-			if (currentUsability.pathCrossings >= expectedUsability.pathCrossings && currentUsability.solutionsCount <= expectedUsability.solutionsCount) {
+			if (bestUsability.pathCrossings >= expectedUsability.pathCrossings && bestUsability.solutionsCount <= expectedUsability.solutionsCount) {
 				break;
 			}
 		} while (iteration < maxTries);

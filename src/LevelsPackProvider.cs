@@ -61,7 +61,7 @@ public class LevelsPackProvider
 
         foreach (var pack in packs)
         {
-            for (int i = 0; i < packSize; i++)
+            for (int i = 0; i < packSize && current < max; i++)
             {
                 pack.Add(new LevelInfo(bundlePack, bundle, current));
                 current++;

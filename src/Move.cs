@@ -34,12 +34,12 @@ public class Move {
             return true;
         }
 
-        // Overlap returns only 0 or 1, so these products are never negative and both checks always
-        // return false here.
-        if (Overlap(from.ID, to.ID, otherMove.from.ID) * Overlap(from.ID, to.ID, otherMove.to.ID) >= 0) {
+        // A proper crossing puts the endpoints of each move on opposite sides of the other move,
+        // so the signed areas have opposite signs.
+        if (MatrixDet(from.ID, to.ID, otherMove.from.ID) * MatrixDet(from.ID, to.ID, otherMove.to.ID) >= 0) {
             return false;
         }
-        if (Overlap(otherMove.from.ID, otherMove.to.ID, from.ID) * Overlap(otherMove.from.ID, otherMove.to.ID, to.ID) >= 0) {
+        if (MatrixDet(otherMove.from.ID, otherMove.to.ID, from.ID) * MatrixDet(otherMove.from.ID, otherMove.to.ID, to.ID) >= 0) {
             return false;
         }
 
@@ -51,7 +51,7 @@ public class Move {
     }
 
     private bool HaveCommonPointWith(Move otherMove) {
-        if (from.ID == otherMove.to.ID || to.ID == otherMove.from.ID) {
+        if (from.ID == otherMove.to.ID || to.ID == otherMove.from.ID || from.ID == otherMove.from.ID || to.ID == otherMove.to.ID) {
             return true;
         }
         return false;

@@ -540,7 +540,7 @@ public class PrefsDataFacade : Singleton<PrefsDataFacade>
 	}
 
 	/// <summary>
-	/// Bundles with no solved level have no serialized level bytes and are left out.
+	/// Bundles with no solved level are left out.
 	/// </summary>
 	static string ToCloudState(CommonVariables variables, List<BundleStoredData> allBundles)
 	{

@@ -28,6 +28,7 @@ namespace FriendClassesOnlyForPrefsDataFacade
 			BundleID = prefsBundleID;
 			PackID = prefsPackID;
 			this.levels = levels;
+			RefreshSerialized();
 		}
 
 		public BundleStoredData (SerializationInfo info, StreamingContext context)

@@ -138,8 +138,8 @@ namespace Unravel
         {
             #region generate
 
-            // Each retry starts from an empty grid; after maxAttempts the grid is left as the last
-            // attempt left it, possibly partly filled.
+            // Each retry starts from an empty grid; after maxAttempts the grid is left empty, so
+            // building the Level from it throws.
             currentAttempt++;
             if (currentAttempt > maxAttempts)
             {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static RemoteConfigWorld;
@@ -49,6 +50,23 @@ public class ExperimentsTests : GameTest
         List<string> levels = DBs.BundlePackInfosDB.BundlePackInfos[0].BundleInfos[0].LevelsInfo.Levels;
         Assert.Equal(new[] { "0:0", "4-4;0-0,3-0,", "0:2" }, levels.GetRange(0, 3));
         Assert.Equal(27, levels.Count);
+    }
+
+    [Fact]
+    public void DifficultySequencesOrderPackZeroAndKeepTheBundlesLessFreeContentHides()
+    {
+        Remote("{\"LevelsVariantsAvailable2\":\"Expert2-100\",\"ComboLevelsVariantsAvailable\":\"LessFreeContent-100\"}");
+        Globals();
+        UseDb(With(Bundle(1), "name", "Bundle0"), With(Bundle(1, 1, 1, 1, 1), "name", "Bundle4"), With(Bundle(1, 1, 1), "name", "Bundle3"),
+            With(Bundle(1, 1), "name", "Bundle2"), With(Bundle(1), "name", "Bundle1"));
+        Set(DBs.ComboLevelsExperimentDB, "removedBundlesInLessFreeContentExp", new List<string> { "Hard" });
+
+        Assert.True(Task.Run(DBs.BundlePackInfosDB.SetEasyMediumHardSequence).Wait(5000));
+        DBs.BundlePackInfosDB.SetEasyEasyMediumMediumSequence();
+
+        Assert.Equal(new[] { "Tutorial", "Easy", "Medium", "Expert" }, DBs.BundlePackInfosDB.BundlePackInfos[0].BundleInfos.ConvertAll(b => b.Name));
+        ComboLevelsExperiment.Instance.Variation = LevelsComboExperimentValue.NumberOfLevelsInBundle_45;
+        Assert.Equal(new[] { "Tutorial", "Easy", "Medium", "Hard", "Expert" }, DBs.BundlePackInfosDB.BundlePackInfos[0].BundleInfos.ConvertAll(b => b.Name));
     }
 
     [Fact]

@@ -156,6 +156,7 @@ public class LevelDataTests : GameTest
         LevelUsability open = specifier.GetUsability(new LevelSerialization().Deserialize("4-4;3-1,3-0,0-0,0-2,3-2,3-3,2-3,0-3,"));
         Assert.Equal(0, open.pathCrossings);
         Assert.Equal(2, open.solutionsCount);
+        Assert.Equal(1, specifier.GetUsability(new LevelSerialization().Deserialize("3-3;0-1,2-1,2-0,1-0,1-2,")).pathCrossings);
     }
 
     /// <summary>
