@@ -185,7 +185,7 @@ public class FuelExperiments : Singleton<FuelExperiments>
 					JSONArray asArray = jSONNode2.AsArray;
 					// Weighted pick over entries with percentage "p": subtract each weight until
 					// one covers the roll. E.g. weights 30,70 and roll 45: 30 < 45 so roll becomes
-					// 15, then 70 >= 15 picks the second. If weights sum below the roll, the last
+					// 15, then 70 > 15 picks the second. If weights sum below the roll, the last
 					// entry is used.
 					int num = UnityEngine.Random.Range(0, 100);
 					foreach (JSONNode jSONNode3 in asArray)
@@ -193,7 +193,7 @@ public class FuelExperiments : Singleton<FuelExperiments>
 						int asInt = jSONNode3["p"].AsInt;
 						jSONNode = jSONNode3["data"];
 						empty = jSONNode3["vid"];
-						if (asInt >= num)
+						if (asInt > num)
 						{
 							break;
 						}

@@ -301,7 +301,7 @@ public class MonetizationExperiments : Singleton<MonetizationExperiments>
 					int probability = entry["p"].AsInt;
 					data = entry["data"];
 					variantId = entry["vid"];
-					if (probability >= roll)
+					if (probability > roll)
 					{
 						break;
 					}

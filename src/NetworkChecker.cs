@@ -9,13 +9,14 @@ public class NetworkChecker : Singleton<NetworkChecker> {
 
 	private volatile bool m_isConnectedToInternet = false;
 	private volatile float m_cooldownTime = 0;
+	private readonly object m_cooldownLock = new object();
 
 	public bool p_isConnectedToInternet { get { return m_isConnectedToInternet; } }
 
 	// Update is called once per frame
 	void Update () {
 		// Unscaled time keeps checks running while the game is paused or time-scaled.
-		m_cooldownTime -= Time.unscaledDeltaTime;
+		lock (m_cooldownLock) { m_cooldownTime -= Time.unscaledDeltaTime; }
 
 		if(m_cooldownTime < 0) {
 			Debug.Log("Internet request, prev status: " + p_isConnectedToInternet);
@@ -26,7 +27,7 @@ public class NetworkChecker : Singleton<NetworkChecker> {
 	}
 
 	/// <summary>
-	/// Runs on a background thread; results cross threads only through the volatile fields.
+	/// Runs on a background thread; results cross threads through the volatile fields, the cooldown under m_cooldownLock.
 	/// </summary>
 	private void NetworkReachabilityWorker() {
 		WebClient client = null;
@@ -51,7 +52,7 @@ public class NetworkChecker : Singleton<NetworkChecker> {
 			}
 
 			// Next check comes after 120 seconds when online or 45 seconds when offline.
-			m_cooldownTime = m_isConnectedToInternet ? 120 : 45;
+			lock (m_cooldownLock) { m_cooldownTime = m_isConnectedToInternet ? 120 : 45; }
 		}
 	}
 

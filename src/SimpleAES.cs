@@ -107,6 +107,7 @@ public class SimpleAES
         catch(Exception ex)
         {
             Debug.LogWarning("Encryptor Fatal Error !!!! : "+ex.Message);
+            throw;
         }
         return data;
     }

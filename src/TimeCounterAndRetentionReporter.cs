@@ -23,7 +23,7 @@ public class TimeCounterAndRetentionReporter : MonoBehaviour
         }
         set
         {
-            PlayerPrefs.SetString(TIME_COUNTER_LAST_TIME_ONLINE, value.ToString());
+            PlayerPrefs.SetString(TIME_COUNTER_LAST_TIME_ONLINE, value.ToString("o"));
         }
     }
 
@@ -35,7 +35,7 @@ public class TimeCounterAndRetentionReporter : MonoBehaviour
         }
         set
         {
-            PlayerPrefs.SetString(TIME_COUNTER_LAST_TIME_REPORTED_RETENTION, value.ToString());
+            PlayerPrefs.SetString(TIME_COUNTER_LAST_TIME_REPORTED_RETENTION, value.ToString("o"));
         }
     }
 

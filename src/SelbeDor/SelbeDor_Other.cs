@@ -114,6 +114,10 @@ public class InstalledAppsReporter : MonoBehaviour
         // installed.
         ammountToCheck--;
         anyAppInstalled = anyAppInstalled || res.IsSucceeded;
+        if (ammountToCheck == 0)
+        {
+            AndroidNativeUtility.OnPackageCheckResult -= OnPackageCheckResult;
+        }
 
         // None is logged once, after the last result, and only if no check succeeded.
         if (ammountToCheck == 0 && !anyAppInstalled)

@@ -36,6 +36,11 @@ public class GooglePlaySavedGamesManager : SA.Common.Pattern.Singleton<GooglePla
 
     public void CreateNewSnapshot(string name, string description, Texture2D image, string data, long playedTime)
     {
+        if (SavedGamesHost.failNextSave)
+        {
+            SavedGamesHost.failNextSave = false;
+            throw new InvalidOperationException("Saved games service unavailable");
+        }
         GP_Snapshot s = new GP_Snapshot(name, data, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
         GP_Snapshot other = SavedGamesHost.conflict;
         SavedGamesHost.conflict = null;
@@ -117,6 +122,7 @@ namespace EngineStandIn
     {
         internal static readonly Dictionary<string, GP_Snapshot> snapshots = new Dictionary<string, GP_Snapshot>();
         internal static GP_Snapshot conflict;
+        internal static bool failNextSave;
 
         // The stored snapshot of that name (its stringData is what the game saved), or null.
         public static GP_Snapshot Get(string name)
@@ -131,10 +137,17 @@ namespace EngineStandIn
             conflict = new GP_Snapshot(null, data, timestamp);
         }
 
+        // The next save throws, as the plugin does when the saved-games service cannot be reached.
+        public static void FailNextSave()
+        {
+            failNextSave = true;
+        }
+
         public static void Reset()
         {
             snapshots.Clear();
             conflict = null;
+            failNextSave = false;
             GooglePlaySavedGamesManager.ActionAvailableGameSavesLoaded = null;
             GooglePlaySavedGamesManager.ActionConflict = null;
             GooglePlaySavedGamesManager.ActionGameSaveLoaded = null;

@@ -126,6 +126,52 @@ public class RankingCloudTests : GameTest
         Assert.Equal("mine", RankingCloudHelpers.Base64Decode(SavedGamesHost.Get("SaveGame").stringData));
     }
 
+    [Fact]
+    public void ASaveThatFailsToStartDoesNotHoldBackTheNextSave()
+    {
+        RankingCloudAdapter adapter = Globals();
+        adapter.p_rankingInstance.Login();
+        SavedGamesHost.FailNextSave();
+        adapter.p_savedGamesInstance.SaveGame("first", (newer, older) => newer);
+        adapter.p_savedGamesInstance.SaveGame("second", (newer, older) => newer);
+        Host.Step(10);
+        Assert.Equal("second", RankingCloudHelpers.Base64Decode(SavedGamesHost.Get("SaveGame").stringData));
+    }
+
+    // A ranking backend on the quota queue: records what it is sent; the test sets its connection.
+    class QueuedRanking : JalvoVio.Internal.RC.RankingCommandQueue
+    {
+        public bool connected = true;
+        public List<string> sent = new List<string>();
+        public void Queue(bool login) { QueueMethod(login ? CommandType.Login : CommandType.ReportScore, "Levels", "1"); }
+        protected override void QConnect() { sent.Add("Login"); }
+        protected override void QDisconnect() { }
+        protected override void QSubmitScore(string leaderboardId, long scores) { sent.Add("Score"); }
+        protected override void QShowLeaderboard(string leaderboardId) { }
+        protected override void QShowLeaderboardsUI() { }
+        protected override void QUpdateRankings() { }
+        protected override void QUpdateRanking(string leaderboardId) { }
+        protected override void QShowAchievements() { }
+        protected override void QAchievementIncrement(string achievementId, int numSteps) { }
+        protected override void QAchievementUnlock(string achievementId) { }
+        protected override void QAchievementReveal(string achievementId) { }
+        protected override void QLoadAchievements() { }
+        protected override bool IsApiConnected() { return connected; }
+    }
+
+    [Fact]
+    public void RankingQueueLogsInAgainWhenTheConnectionDropsWithScoresInFlight()
+    {
+        QueuedRanking ranking = new GameObject("Ranking").AddComponent<QueuedRanking>();
+        ranking.Queue(false);
+        ranking.Queue(false);
+        Host.RunSeconds(0.5f);
+        ranking.connected = false;
+        ranking.Queue(true);
+        Host.RunSeconds(3);
+        Assert.Equal(new[] { "Score", "Score", "Login" }, ranking.sent);
+    }
+
     static readonly List<Vector2> PathA = new List<Vector2> { new Vector2(0, 0), new Vector2(1, 0) };
     static readonly List<Vector2> PathB = new List<Vector2> { new Vector2(0, 0), new Vector2(0, 1) };
 

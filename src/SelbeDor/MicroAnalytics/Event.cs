@@ -8,7 +8,7 @@ namespace SelbeDor.MicroAnalytics
         public Event()
         {
             // The UTC time of creation is stored with seven fractional digits and a Z suffix.
-            this["eventTime"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffffffZ");
+            this["eventTime"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffffffZ", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public Event Add(string key, object value)

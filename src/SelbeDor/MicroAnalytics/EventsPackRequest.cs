@@ -15,7 +15,7 @@ namespace SelbeDor.MicroAnalytics
         public EventsPackRequest(EventsPack eventsPack)
         {
             rootNode = eventsPack.GetRoot();
-            rootNode[SENT_TIME_KEYWORD] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffffffZ");
+            rootNode[SENT_TIME_KEYWORD] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffffffZ", System.Globalization.CultureInfo.InvariantCulture);
 
         }
 

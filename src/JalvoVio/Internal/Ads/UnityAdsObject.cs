@@ -10,11 +10,11 @@ namespace JalvoVio.Internal.Ads
 		string placementId;
 
 		/// <summary>
-		/// Placement state changes are only logged after the first non-Waiting state has been seen
-		/// and while a fetch is pending.
+		/// Placement state changes to a state other than Waiting are logged while a fetch is
+		/// pending.
 		/// </summary>
 		void Update() {
-			if (lastPlacementState != Advertisement.GetPlacementState(placementId) && lastPlacementState != PlacementState.Waiting && reportFetchedEvent) {
+			if (lastPlacementState != Advertisement.GetPlacementState(placementId) && Advertisement.GetPlacementState(placementId) != PlacementState.Waiting && reportFetchedEvent) {
 				lastPlacementState = Advertisement.GetPlacementState(placementId);
 
 				if (Advertisement.GetPlacementState(placementId) == PlacementState.Disabled) {

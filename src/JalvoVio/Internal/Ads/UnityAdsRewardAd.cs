@@ -17,7 +17,7 @@ namespace JalvoVio.Internal.Ads
 		/// category.
 		/// </summary>
 		void Update() {
-			if (lastPlacementState != Advertisement.GetPlacementState(placementId) && lastPlacementState != PlacementState.Waiting && reportFetchedEvent) {
+			if (lastPlacementState != Advertisement.GetPlacementState(placementId) && Advertisement.GetPlacementState(placementId) != PlacementState.Waiting && reportFetchedEvent) {
 				lastPlacementState = Advertisement.GetPlacementState(placementId);
 
 				if (Advertisement.GetPlacementState(placementId) == PlacementState.Disabled) {

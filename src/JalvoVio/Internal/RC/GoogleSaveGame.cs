@@ -86,7 +86,8 @@ namespace JalvoVio.Internal.RC
 
         protected override void QSaveGame(string data)
         {
-            // Paired with UnblockCalls in ActionGameSaveResult once the platform answers.
+            // Paired with UnblockCalls in ActionGameSaveResult once the platform answers, or in
+            // the catch below when the save cannot start.
             BlockCalls();
             try
             {
@@ -102,6 +103,8 @@ namespace JalvoVio.Internal.RC
             catch(Exception e)
             {
                 Debug.Log("Save game failed " + e.Message);
+                UnblockCalls();
+                SendMessage("SavingGameFinished", false);
             }
             
         }

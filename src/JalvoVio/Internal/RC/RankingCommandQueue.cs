@@ -116,8 +116,8 @@ namespace JalvoVio.Internal.RC
         }
 
         /// <summary>
-        /// A cost is returned 1.2 s after its dispatch, one entry per tick. While disconnected,
-        /// only Login costs come back, so other spent costs keep blocking new commands.
+        /// A cost is returned 1.2 s after its dispatch, one entry per tick, connected or not, so
+        /// a Login queued after the connection drops still gets its tokens.
         /// </summary>
         private void CheckQuotes()
         {
@@ -127,11 +127,8 @@ namespace JalvoVio.Internal.RC
 
                 if (Time.unscaledTime > m.m_invokeTime + REUSE_QUOTE_AFTER)
                 {
-                    if (IsApiConnected() || m.m_type == CommandType.Login)
-                    {
-                        m_invokedInfo.Dequeue();
-                        m_usingQuotes -= m_quotesCost[m.m_type];
-                    }
+                    m_invokedInfo.Dequeue();
+                    m_usingQuotes -= m_quotesCost[m.m_type];
                 }
             }
         }
