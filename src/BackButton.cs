@@ -128,8 +128,8 @@ public class BackButton : MonoBehaviour
 		yield return null;
 		yield return null;
 		yield return null;
-		OnBackButtonClicked();
 		backButtonCor = null;
+		OnBackButtonClicked();
 	}
 
 	private void OnGameStateChanged(CurrentGameState state)

@@ -57,9 +57,8 @@ public class BundleVisualItemsManager : MonoBehaviour, AnalogPageScrollListener<
 			// A negative stored bundle means no bundle was focused when leaving, so the first
 			// available bundle is activated instead.
 			int bundle = DeviceStoredData.LastSelectedBundle;
-			int pack = DeviceStoredData.LastSelectedPack;
-			// The stored pack is not clamped here, unlike in OnScrollBuilt, so it must index a
-			// built pack.
+			// Clamped into the built packs as in OnScrollBuilt.
+			int pack = Mathf.Clamp(DeviceStoredData.LastSelectedPack, 0, bundlePacks.Count - 1);
 			BundlePackVisualItem bundlePack = bundlePacks[pack];
 			if (bundle >= 0)
 			{

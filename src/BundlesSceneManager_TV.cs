@@ -2,7 +2,9 @@ public class BundlesSceneManager_TV : BundlesSceneManager {
     public override void OpenBundles() {
         base.OpenBundles();
         
-        // Registered after the base opens, so the remote back key returns to the start scene.
+        // Registered after the base opens, so the remote back key returns to the start scene; a
+        // rebuild runs this again, so the earlier registration is taken back first.
+        Singleton<BackButtonSupport_TV>.Instance.Remove(OnBackButtonClicked);
         Singleton<BackButtonSupport_TV>.Instance.Add(OnBackButtonClicked);
     }
 

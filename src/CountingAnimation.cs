@@ -73,12 +73,13 @@ public class CountingAnimation : MonoBehaviour
             if (phase >= nextPhaseToChangeNumber)
             {
                 numberPhase = 0;
-                current += (int)Mathf.Sign(to - from);
+                current += System.Math.Sign(to - from);
                 text.text = current.ToString();
                 nextPhaseToChangeNumber += changeNumberPhase;
             }
             yield return null;
         }
+        SetText(to);
         text.transform.localScale = defaultScale + Vector3.one * sizeCurve.Evaluate(0) * sizeScaler;
         text.color = text.color.ChangeA(1);
         onEnd();

@@ -75,15 +75,14 @@ public class FieldTransformAnimations : MonoBehaviour
     }
 
     /// <summary>
-    /// While an animation runs, only the offset is stored, and Pulse adds it each frame. Note that
-    /// this branch does not apply growUpMultipier.
+    /// While an animation runs, only the offset is stored, and Pulse adds it each frame.
     /// </summary>
     public void StartGrowUp(float growUpFactor) {
         if (currentAnimation == null) {
             growUpValue = growUpFactor * growUpMultipier;
             transform.localScale = defaultScale + Vector3.one * growUpValue;
         } else {
-            growUpValue = growUpFactor;
+            growUpValue = growUpFactor * growUpMultipier;
         }
     }
 

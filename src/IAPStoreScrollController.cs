@@ -75,9 +75,8 @@ public class IAPStoreScrollController : MonoBehaviour, AnalogPageScrollListener<
         var startPageIndex = 0;
         try
         {
-            // If no page matches, FirstOrDefault gives null and IndexOf returns -1, not an
-            // exception, so the lookup at index -1 below would throw.
-            startPageIndex = objectsInScroll.IndexOf(objectsInScroll.FirstOrDefault(x => x.PageType == startPage));
+            // If no page matches, IndexOf returns -1, not an exception, so the first page is taken.
+            startPageIndex = Mathf.Max(0, objectsInScroll.IndexOf(objectsInScroll.FirstOrDefault(x => x.PageType == startPage)));
         }
         catch (Exception)
         {

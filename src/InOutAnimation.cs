@@ -35,7 +35,7 @@ public class InOutAnimation : UnityEngine.MonoBehaviour
 	{
 		if (this.outAnimations != null && this.outAnimations.Count > 0 && this.outAnimations[0].gameObject.activeInHierarchy)
 		{
-			this.inAnimations.ForEach(( BaseAnimation x) => { x.gameObject.SetActive(true); });
+			this.outAnimations.ForEach(( BaseAnimation x) => { x.gameObject.SetActive(true); });
 			this.outAnimations.ForEach(( BaseAnimation x) => { x.StartWithDelay(null); });
 		}
 	}

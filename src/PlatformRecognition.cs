@@ -43,8 +43,7 @@ public class PlatformRecognition {
 
 	public static bool IsAndroidMobile {
 		get {
-			// With IsAndroidDevice always true, this is always true.
-			return IsMobile || IsAndroidDevice;
+			return IsMobile && IsAndroidDevice;
 		}
 	}
 

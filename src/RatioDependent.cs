@@ -17,11 +17,10 @@ public abstract class RatioDependent : UnityEngine.MonoBehaviour {
     protected virtual void Refresh() {}
     
     /// <summary>
-    /// Initialize re-reads the current values as the baseline, so a repeated call builds on values
-    /// already adjusted by the previous Refresh.
+    /// Applies the current ratio to the baseline read in Awake, so a repeated call gives the same
+    /// layout.
     /// </summary>
     public void ForceRefresh() {
-        Initialize();
         Refresh();
     }
 }

@@ -54,6 +54,8 @@ public class SceneLoader : UnityEngine.MonoBehaviour {
     public void LoadSceneAdditive(string sceneName) {
         if (m_changeCorRunning) { return; }
 
+        m_changeCorRunning = true;
+
         var corData = new CorData(null, sceneName, false, true);
 
         StartCoroutine("ChangeLevelCor", corData);
@@ -64,6 +66,7 @@ public class SceneLoader : UnityEngine.MonoBehaviour {
         // Stays set until the held scene is activated; callers check it through
         // IsAsyncOperationPending.
         asyncOperationPending = true;
+        m_changeCorRunning = true;
 
         var corData = new CorData(null, sceneName, false, true, true);
 

@@ -56,8 +56,9 @@ public class StartSceneManager : MonoBehaviour {
             Singleton<JalvoVio.RankingCloudAdapter>.Instance.p_rankingInstance.ShowLeaderboards();
         }
         else {
-            // The handler unsubscribes only on a successful login, so a failed attempt leaves it
-            // listening for a later success.
+            // The handler unsubscribes only on a successful login or when this scene goes, so a
+            // failed attempt leaves it listening, once, for a later success.
+            JalvoVio.RankingCloudAdapter.OnAuthenticationChanged -= OnAuthenticatedRankings;
             JalvoVio.RankingCloudAdapter.OnAuthenticationChanged += OnAuthenticatedRankings;
             Singleton<JalvoVio.RankingCloudAdapter>.Instance.p_rankingInstance.Login();
         }
@@ -76,6 +77,7 @@ public class StartSceneManager : MonoBehaviour {
         }
         else {
             // Same pattern as rankings: subscribe, log in, and show once authenticated.
+            JalvoVio.RankingCloudAdapter.OnAuthenticationChanged -= OnAuthenticatedAchievements;
             JalvoVio.RankingCloudAdapter.OnAuthenticationChanged += OnAuthenticatedAchievements;
             Singleton<JalvoVio.RankingCloudAdapter>.Instance.p_rankingInstance.Login();
         }
@@ -86,5 +88,10 @@ public class StartSceneManager : MonoBehaviour {
             Singleton<JalvoVio.RankingCloudAdapter>.Instance.p_rankingInstance.ShowAchievements();
             JalvoVio.RankingCloudAdapter.OnAuthenticationChanged -= OnAuthenticatedAchievements;
         }
+    }
+
+    void OnDestroy() {
+        JalvoVio.RankingCloudAdapter.OnAuthenticationChanged -= OnAuthenticatedRankings;
+        JalvoVio.RankingCloudAdapter.OnAuthenticationChanged -= OnAuthenticatedAchievements;
     }
 }

@@ -150,9 +150,8 @@ public abstract class StopMotionAnimation : UnityEngine.MonoBehaviour
 	{
 		if (this.loop == true)
 		{
-			// Forward looping wraps at Count; reverse reaching -1 gives -1 again under %, so it
-			// stays out of range.
-			this.index %= this.sprites.Count;
+			// Forward looping wraps at Count to 0; reverse wraps at -1 to the last frame.
+			this.index = (this.index + this.sprites.Count) % this.sprites.Count;
 		}
 		else
 		{
@@ -169,8 +168,9 @@ public abstract class StopMotionAnimation : UnityEngine.MonoBehaviour
 	private bool IsAnimationEnd()
 	{
 		int limit = this.endFasterAnimation == true ? this.sprites.Count / 3 : this.sprites.Count;
-		// Ends exactly on the index past the last frame in the playing direction.
-		return this.index == (this.reverse == true ? -1 : limit);
+		// Ends on the index past the last frame in the playing direction, or at once when an early
+		// finish comes after a third of the frames has passed.
+		return this.reverse == true ? this.index == -1 : this.index >= limit;
 	}
 
 

@@ -27,6 +27,7 @@ public class VisualField : PoolingObject<VisualField>
     private Field field;
     private MapLayersController layerController;
     private Trace trail;
+    private GameObject arrow;
 
     public System.Random RandomGenerator { get { return fieldSprite.RandomGenerator; } }
 
@@ -154,6 +155,7 @@ public class VisualField : PoolingObject<VisualField>
     public void Remove()
     {
         RemoveTrail();
+        Destroy(arrow);
 
         left = null;
         right = null;
@@ -343,12 +345,13 @@ public class VisualField : PoolingObject<VisualField>
     }
 
     /// <summary>
-    /// The arrow is parented to the tile so it moves and scales with it. The grid lies in the XZ
-    /// plane, so screen up maps to +Z (forward).
+    /// The arrow is parented to the tile so it moves and scales with it, and replaces one shown
+    /// before. The grid lies in the XZ plane, so screen up maps to +Z (forward).
     /// </summary>
     private void ShowArrow(SwipeDirection direction)
     {
-        GameObject o = GameObject.Instantiate(arrowPrefab);
+        Destroy(arrow);
+        GameObject o = arrow = GameObject.Instantiate(arrowPrefab);
         o.transform.position = this.transform.position;
         o.transform.SetParent(this.transform);
 
@@ -373,7 +376,7 @@ public class VisualField : PoolingObject<VisualField>
                 Gizmos.color = Color.yellow;
 
                 TryDrawLineTo(Right);
-                TryDrawLineTo(left);
+                TryDrawLineTo(Left);
                 TryDrawLineTo(Up);
                 TryDrawLineTo(Down);
             }

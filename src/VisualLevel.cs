@@ -181,12 +181,12 @@ public class VisualLevel : PoolingObject<VisualLevel>, LevelVisualFieldsProvider
     }
 
     /// <summary>
-    /// Sprite renderers are gathered without the include-inactive flag, so only active ones shift.
-    /// Mesh texts shift even when inactive.
+    /// Sprite renderers and mesh texts shift even when inactive, so Remove takes back what the
+    /// raise gave.
     /// </summary>
     private void ChangeAllChildsOrderInLayer(int difference)
     {
-        foreach (SpriteRenderer render in gameObject.GetComponentsInChildren<SpriteRenderer>())
+        foreach (SpriteRenderer render in gameObject.GetComponentsInChildren<SpriteRenderer>(true))
             render.sortingOrder += difference;
         
         foreach (var meshText in gameObject.GetComponentsInChildren<MeshTextOrderInLayer>(true))

@@ -16,7 +16,7 @@ namespace MenuNavigation
         }
 
         /// <summary>
-        /// Inactive toggles ignore clicks; the listener is invoked explicitly with the new state.
+        /// Inactive toggles ignore clicks; setting isOn raises onValueChanged with the new state.
         /// </summary>
         public override void PerformActionClick()
         {
@@ -24,7 +24,6 @@ namespace MenuNavigation
             {
                 base.PerformActionClick();
                 toggle.isOn = !toggle.isOn;
-                toggle.onValueChanged.Invoke(toggle.isOn);
             }
         }
     }

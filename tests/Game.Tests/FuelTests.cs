@@ -1,5 +1,6 @@
 using System;
 using EngineStandIn;
+using UnityEngine;
 using Xunit;
 
 public class FuelTests : GameTest
@@ -82,5 +83,22 @@ public class FuelTests : GameTest
         LevelsScene.RunUntil(() => InappStoreSceneManager.IsOpen);
         scene.Director.OnBackToGallery();
         Assert.Equal(1, Fuel);
+    }
+
+    [Theory]
+    [InlineData(10, 0)]
+    [InlineData(5, 5)]
+    public void TheBrushCounterEndsOnTheNewAmountAlsoWhenStepsAreShorterThanAFrame(int from, int to)
+    {
+        var text = new GameObject("Counter").AddComponent<UnityEngine.UI.Text>();
+        var counting = text.gameObject.AddComponent<CountingAnimation>();
+        var curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+        LevelsScene.Set(counting, "text", text, "sizeCurve", curve, "alphaCurve", curve, "oneNumberDuration", 0.01f);
+        string shown = null;
+        Host.Step(1);
+
+        counting.Animate(from, to, () => shown = text.text);
+        Host.RunSeconds(1f);
+        Assert.Equal(to.ToString(), shown);
     }
 }

@@ -271,4 +271,71 @@ public class GameplayTests : GameTest
         Assert.Equal(GameplayState.Won, State);
         NoErrors();
     }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void SpriteAnimationsLoopBackwardsAndEndEarlyWithinTheirFrames(bool reverseLoop)
+    {
+        var animation = new GameObject("Sprites").AddComponent<SpriteStopMotionAnimation>();
+        LevelsScene.Set(animation, "renderer", animation.gameObject.AddComponent<SpriteRenderer>());
+        bool ended = false;
+        animation.Run(Enumerable.Repeat<Sprite>(null, 12).ToList(), () => ended = true, 24, reverseLoop, reverseLoop);
+        Host.RunSeconds(0.3f);
+        if (!reverseLoop)
+        {
+            // Past a third of the frames, as when the finish is reached late.
+            animation.EndFasterAnimation();
+        }
+        Host.RunSeconds(1f);
+        Assert.Equal(!reverseLoop, ended);
+        NoErrors();
+    }
+
+    [Fact]
+    public void IconsGoingOutLeaveTheIconsThatCameInAsTheyAre()
+    {
+        GameObject icons = new GameObject("Icons");
+        ScaleAnimation Icon(string name, bool active)
+        {
+            var go = new GameObject(name);
+            go.SetActive(active);
+            var icon = go.AddComponent<ScaleAnimation>();
+            LevelsScene.Set(icon, "scaleCurve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)));
+            return icon;
+        }
+        ScaleAnimation gameplayIcon = Icon("GameplayIcon", false), galleryIcon = Icon("GalleryIcon", true);
+        var animations = icons.AddComponent<InOutAnimation>();
+        LevelsScene.Set(animations, "inAnimations", new List<BaseAnimation> { gameplayIcon }, "outAnimations", new List<BaseAnimation> { galleryIcon });
+
+        animations.Out();
+        Assert.False(gameplayIcon.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ShowingTheSolutionAgainKeepsOneArrowPerStep()
+    {
+        Play(1);
+        int Children() => Visual.Fields.SelectMany(row => row).Sum(f => f.transform.childCount);
+        int before = Children();
+        Visual.ShowSolution();
+        Visual.ShowSolution();
+        Host.Step();
+        Assert.Equal(before + Solution().Count, Children());
+        NoErrors();
+    }
+
+    [Fact]
+    public void OnATabletARefreshedLayoutKeepsItsOffsetOnce()
+    {
+        Host.SetScreen(1200, 1600);
+        GameObject panel = new GameObject("Panel");
+        panel.SetActive(false);
+        var position = panel.AddComponent<RatioPosition>();
+        LevelsScene.Set(position, "positionType", RatioPosition.PositionType.Local, "squaredPosOffset", new Vector3(40f, 0f, 0f));
+        panel.SetActive(true);
+
+        position.ForceRefresh();
+        Assert.Equal(new Vector3(40f, 0f, 0f), panel.transform.localPosition);
+    }
 }

@@ -162,4 +162,19 @@ public class SceneFlowTests : GameTest
         Assert.Equal(new[] { SceneNames.SCENES_DIRECTOR_SCENE, SceneNames.LEVELS_SCENE, SceneNames.START_SCENE }, Host.LoadedScenes);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void AHeldAsyncSceneLoadKeepsOtherSceneChangesOutUntilItIsActivated()
+    {
+        var loader = new GameObject("SceneLoader").AddComponent<SceneLoader>();
+        loader.LoadSceneAdditiveAsync(SceneNames.START_SCENE);
+        loader.LoadSceneAdditive(SceneNames.INAPP_STORE_SCENE);
+        Host.Step(3);
+        Assert.True(loader.IsAsyncOperationPending());
+
+        loader.ActivateLastAsyncOperation();
+        Host.Step(3);
+        Assert.Equal(new[] { SceneNames.START_SCENE }, Host.LoadedScenes);
+        Assert.False(loader.IsAsyncOperationPending());
+    }
 }

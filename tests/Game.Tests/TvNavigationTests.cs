@@ -168,8 +168,12 @@ public class TvNavigationTests : GameTest
     {
         RemoteOnTv();
         LevelsScene scene = LevelsScene.Open();
+        // Stored when more packs were shipped, then a changed variant rebuilds the bundles: the last
+        // pack opens.
+        DeviceStoredData.LastSelectedPack = 9;
+        LevelsScene.Set(scene.Bundles, "wasComboExperimentReload", true);
         scene.Bundles.OpenBundles();
-        Host.Step(2);
+        Host.Step(3);
         BundlesHorizontalScroll scroll = scene.Get<BundlesHorizontalScroll>();
         int last = DBs.BundlePackInfosDB.BundlePackInfos.Count - 1;
         int Page(KeyCode key, int times)
@@ -182,9 +186,32 @@ public class TvNavigationTests : GameTest
             return (int)LevelsScene.Field(scroll, "currentObjectIndex");
         }
 
-        Assert.Equal(0, Page(KeyCode.LeftArrow, 1));
-        Assert.Equal(last, Page(KeyCode.RightArrow, last + 1));
-        Assert.Equal(last - 1, Page(KeyCode.LeftArrow, 1));
+        Assert.Equal(last, Page(KeyCode.RightArrow, 1));
+        Assert.Equal(0, Page(KeyCode.LeftArrow, last + 1));
+        Assert.Equal(1, Page(KeyCode.RightArrow, 1));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void OnTvBackDuringTheWayBackToTheGalleryLeavesForTheBundles()
+    {
+        RemoteOnTv();
+        LevelsScene scene = LevelsScene.Open();
+        // The TV level prefab's remote element.
+        foreach (VisualLevel level in scene.Root.GetComponentsInChildren<VisualLevel>(true))
+        {
+            level.gameObject.AddComponent<LevelNavigationComponent>();
+        }
+        ((ILevelsSceneDirector)scene.Scenes).OpenLevelsScene(0, 1, false);
+        var state = (GameStateController)LevelsScene.Field(scene.Director, "gameStateController");
+        LevelsScene.RunUntil(() => state.CurrentGameState == CurrentGameState.InGameplay && !GlobalFader.Instance.Fading);
+
+        BackButton back = scene.Get<BackButton>();
+        back.OnBackButtonClicked();
+        Assert.Equal(CurrentGameState.GameplayToGallery, state.CurrentGameState);
+        back.OnBackButtonClicked();
+        // The second press, replayed once the gallery is reached, leaves for the bundles.
+        LevelsScene.RunUntil(() => ((CanvasGroup)LevelsScene.Field(scene.Bundles, "bundlesCanvasGroup")).alpha == 1f, 2f);
         Assert.Empty(Host.Errors);
     }
 
@@ -202,6 +229,13 @@ public class TvNavigationTests : GameTest
         Press("TouchButton");
 
         Assert.Equal("focused", clicked);
+        MenuNavigation.Toggle toggle = Make<MenuNavigation.Toggle>();
+        // A listener as the scene wires it.
+        typeof(UnityEngine.Events.UnityEventBase).GetMethod("AddCall", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(
+            toggle.GetComponent<UnityEngine.UI.Toggle>().onValueChanged, new object[] { (UnityEngine.Events.UnityAction<bool>)(on => clicked += on) });
+        NavigationController.Instance.Activate(toggle);
+        Press("TouchButton");
+        Assert.Equal("focusedTrue", clicked);
     }
 
     [Fact]
