@@ -192,11 +192,15 @@ public class GameDirector : MonoBehaviour, PlayerMoveEvents, LevelTransitionsLis
 
 		backButtons.ForEach(x => x.enabled = true);
 
-		// On TV the scene is reported inactive until two frames after opening.
+		// On TV the scene is reported inactive until two frames after opening, elsewhere active at once.
 		if (PlatformRecognition.IsTV)
 		{
 			IsLevelsSceneActive = false;
 			StartCoroutine(ActivateSceneCor_TV());
+		}
+		else
+		{
+			IsLevelsSceneActive = true;
 		}
 
 		canvasGroup.SetVisible(true);
